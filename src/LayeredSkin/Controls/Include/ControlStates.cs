@@ -1,0 +1,10 @@
+namespace LayeredSkin.Controls
+{
+    public enum ControlStates
+    {
+        Normal,
+        Hover,
+        Pressed,
+        Focused
+    }
+}

@@ -1,0 +1,9 @@
+namespace LayeredSkin.Controls
+{
+    public enum WModes
+    {
+        Transparent,
+        Window,
+        Opaque
+    }
+}

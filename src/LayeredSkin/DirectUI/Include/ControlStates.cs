@@ -1,0 +1,10 @@
+namespace LayeredSkin.DirectUI
+{
+    public enum ControlStates
+    {
+        Normal,
+        Hover,
+        Pressed,
+        Focused
+    }
+}

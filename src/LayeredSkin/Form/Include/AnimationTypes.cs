@@ -1,0 +1,12 @@
+namespace LayeredSkin.Forms
+{
+    public enum AnimationTypes
+    {
+        ZoomEffect,
+        GradualCurtainEffect,
+        FadeinFadeoutEffect,
+        RotateZoomEffect,
+        ThreeDTurn,
+        Custom
+    }
+}

@@ -1,0 +1,9 @@
+namespace LayeredSkin.Forms
+{
+    public enum MoveModes
+    {
+        None,
+        Title,
+        Whole
+    }
+}

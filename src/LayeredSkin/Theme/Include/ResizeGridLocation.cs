@@ -1,0 +1,4 @@
+namespace LayeredSkin
+{
+    public enum TextShowModes { None, Ordinary, Halo };
+}

@@ -1,0 +1,14 @@
+namespace LayeredSkin.Controls
+{
+    public enum DragBarPositions
+    {
+        LeftTop,
+        LeftBottom,
+        RightTop,
+        RightBottom,
+        Top,
+        Bottom,
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,10 @@
+namespace LayeredSkin.Controls
+{
+    public enum FlashQuality
+    {
+        Low,
+        High,
+        AutoLow,
+        AutoHigh
+    }
+}

@@ -1,0 +1,10 @@
+namespace LayeredSkin.Controls
+{
+    public enum FlashQuality2
+    {
+        Low,
+        High,
+        AutoLow,
+        AutoHigh
+    }
+}

@@ -1,0 +1,10 @@
+namespace LayeredSkin.Controls
+{
+    public enum FlashScales
+    {
+        ShowAll,
+        NoBorder,
+        NoScale,
+        ExactFit
+    }
+}

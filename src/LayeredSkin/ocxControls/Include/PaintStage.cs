@@ -1,0 +1,9 @@
+namespace LayeredSkin.Controls
+{
+    public enum PaintStage
+    {
+        Unknown,
+        PrePaint,
+        AfterPaint
+    }
+}
