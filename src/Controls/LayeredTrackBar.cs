@@ -359,7 +359,7 @@ namespace LayeredSkin.Controls
             UpdateSurface();
             isDown = false;
             if (this.MouseState == ControlStates.Normal
-                || this.MouseState == ControlStates.Down) this.PointState = ControlStates.Normal;
+                || this.MouseState == ControlStates.Pressed) this.PointState = ControlStates.Normal;
         }
 
         #endregion

@@ -39,3 +39,8 @@ namespace LayeredSkin.Controls
         }
     }
 }
+
+namespace LayeredSkin.Controls
+{
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+}

@@ -32,6 +32,9 @@ namespace LayeredSkin.Controls
 
         private EventHandler<EventArgs> mFrameChanged;
 
+        private Image[] mResultImages = new Image[] { };
+        private readonly ColorMatrixConverter mConverter = new ColorMatrixConverter();
+
         #endregion
 
         #region Properties
@@ -200,9 +203,65 @@ namespace LayeredSkin.Controls
             remove { base.FontChanged -= value; }
         }
 
+        /// <summary>
+        /// 没有图片时显示的默认图片
+        /// </summary>
+        [Description("没有图片时显示的默认图片")]
+        public Image DefaultImage { get; set; }
+
+        /// <summary>
+        /// 当前要绘制的图片（当前图片或帧，否则为默认图片）
+        /// </summary>
+        [Browsable(false)]
+        public Image ResultImage
+        {
+            get
+            {
+                return this.mResultImages.Length == 0 ? DefaultImage
+                    : this.mResultImages[this.mMultiImageAnimation ? Math.Max(0, this.mCurrentFrame) % this.mResultImages.Length : 0];
+            }
+        }
+
+        /// <summary>
+        /// 经转换器处理后的图片集
+        /// </summary>
+        [Browsable(false)]
+        public Image[] ResultImages
+        {
+            get { return this.mResultImages; }
+        }
+
+        /// <summary>
+        /// 图片到 ResultImage、ResultImages 的转换器
+        /// </summary>
+        [Browsable(false)]
+        public ColorMatrixConverter DefaultImageConverter
+        {
+            get { return this.mConverter; }
+        }
+
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// 创建持有当前转换结果（image 所在的图片集）的转换器，供图片改变后释放
+        /// </summary>
+        private ColorMatrixConverter CreateColorMatrixConverter(Image image)
+        {
+            return this.mConverter.Detach();
+        }
+
+        /// <summary>
+        /// 图片改变后在转换器启用时更新 ResultImage 与 ResultImages，并释放之前的转换结果
+        /// </summary>
+        private void RaiseImagePropertyChanged(ColorMatrixConverter previous)
+        {
+            if (!this.mConverter.Enabled)
+                return;
+            this.mResultImages = Array.ConvertAll(this.mImages, this.mConverter.Convert);
+            previous.Dispose();
+        }
 
         private void ResetGifAnimation()
         {
@@ -262,7 +321,7 @@ namespace LayeredSkin.Controls
 
                 converter.Enabled = false;
 
-                this.Image = this.mImages[frameIndex % this.mImages.Length];
+                this.mCurrentFrame = frameIndex % this.mImages.Length;
 
                 converter.Enabled = isEnabled;
 

@@ -12,8 +12,14 @@ public LayeredTabPageCollectionEditor(Type type) : base(type) { }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 protected override bool CanSelectMultipleInstances() { return true; }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-protected override System.Type[] CreateNewItemTypes() { return null; }
+protected override System.Type[] CreateNewItemTypes()
+        {
+            return new Type[] { typeof(LayeredTabPage) };
+        }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-protected override object CreateInstance(System.Type itemType) { return null; }
+protected override object CreateInstance(System.Type itemType)
+        {
+            return new LayeredTabPage();
+        }
     }
 }

@@ -29,10 +29,10 @@ namespace LayeredSkin.DirectUI
             this.showBorder = true;
             this.radius = 5;
             this.path = new GraphicsPath();
-            this.MouseDown += new MouseEventHandler(this.HandleMouseDown);
+            this.MouseDown += new EventHandler<DuiMouseEventArgs>(this.HandleMouseDown);
             this.MouseLeave += new EventHandler(this.HandleMouseLeave);
             this.MouseEnter += new EventHandler(this.HandleMouseEnter);
-            this.MouseUp += new MouseEventHandler(this.HandleMouseUp);
+            this.MouseUp += new EventHandler<DuiMouseEventArgs>(this.HandleMouseUp);
         }
 
         private void HandleMouseDown(object sender, MouseEventArgs e)
@@ -40,7 +40,7 @@ namespace LayeredSkin.DirectUI
             this.ControlState = ControlStates.Pressed;
             if (e.Clicks == 2)
             {
-                this.OnDoubleClick(e);
+                this.OnMouseDoubleClick(e);
             }
         }
 

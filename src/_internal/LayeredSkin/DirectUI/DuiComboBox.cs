@@ -19,7 +19,7 @@ namespace LayeredSkin.DirectUI
         {
             this.selectedIndex = -1;
             this.BindingListBox();
-            this.MouseUp += new MouseEventHandler(this.HandleButtonMouseUp);
+            this.MouseUp += new EventHandler<DuiMouseEventArgs>(this.HandleButtonMouseUp);
         }
 
         [Category("内部列表项目集合"), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]

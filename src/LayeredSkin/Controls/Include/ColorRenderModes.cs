@@ -1,0 +1,8 @@
+namespace LayeredSkin.Controls
+{
+    public enum ColorRenderModes
+    {
+        Single,
+        Multiple
+    }
+}
