@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using LayeredSkin.DirectUI;
 using LayeredSkin.Forms;
 
 namespace LayeredSkin.Example
@@ -15,6 +16,19 @@ namespace LayeredSkin.Example
         {
             Application.EnableVisualStyles();
             LayeredForm form = new LayeredForm { Text = "LayeredSkin", ClientSize = new Size(640, 480) };
+
+            // DirectUI：一个宿主控件上的元素
+            Control duiHost = new Control { Bounds = new Rectangle(10, 10, 300, 220), BackColor = Color.WhiteSmoke };
+            DuiBaseControl root = new DuiBaseControl(duiHost);
+            root.Controls.Add(new DuiBaseControl
+            {
+                Bounds = new Rectangle(10, 10, 120, 60),
+                BackgroundRender = new GradientBackgroundRender(new[] { Color.SkyBlue, Color.White }, 90f),
+                BorderRender = new FilletBorderRender(12, 2, Color.SteelBlue),
+                ShowBorder = true
+            });
+            root.Controls.Add(new DuiLabel { Bounds = new Rectangle(140, 10, 150, 24), Text = "DirectUI" });
+            form.Controls.Add(duiHost);
             Application.Run(form);
         }
     }
