@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using LayeredSkin.Controls;
 using LayeredSkin.DirectUI;
 using LayeredSkin.Forms;
 
@@ -29,7 +30,30 @@ namespace LayeredSkin.Example
             });
             root.Controls.Add(new DuiLabel { Bounds = new Rectangle(140, 10, 150, 24), Text = "DirectUI" });
             form.Controls.Add(duiHost);
+
+            // 按钮：光圈文字；滑块
+            form.Controls.Add(new LayeredButton
+            {
+                Bounds = new Rectangle(330, 10, 120, 40),
+                NormalImage = Filled(Color.SteelBlue),
+                HoverImage = Filled(Color.DeepSkyBlue),
+                PressedImage = Filled(Color.Navy),
+                Text = "LayeredButton",
+                ForeColor = Color.White,
+                HaloColor = Color.Black,
+                HaloSize = 2,
+                TextShowMode = TextShowModes.Halo
+            });
+            form.Controls.Add(new LayeredTrackBar { Bounds = new Rectangle(330, 60, 200, 30), LineWidth = 8, Value = 0.3 });
             Application.Run(form);
+        }
+
+        private static Bitmap Filled(Color color)
+        {
+            Bitmap bitmap = new Bitmap(8, 8);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                g.Clear(color);
+            return bitmap;
         }
     }
 }

@@ -149,6 +149,14 @@ namespace LayeredSkin.Controls
         }
         #endregion
 
+        /// <summary>
+        /// 有底层与表层图片时为底层图片的尺寸，否则为控件尺寸
+        /// </summary>
+        protected override Size GetDrawableWidthHeight()
+        {
+            return this.BackImage != null && this.SurfaceImage != null ? this.BackImage.Size : base.GetDrawableWidthHeight();
+        }
+
         private void UpdateSurface()
         {
             OnSizeChanged(new EventArgs());
@@ -197,7 +205,7 @@ namespace LayeredSkin.Controls
                 maskWidth = (int)(this.ControlRectangle.Width /
                     (double)GetDrawableWidthHeight().Width * this.Width) + 1;
                 RectFilter(g, false, this.ControlRectangle.Y+this.LineWidth / 2,
-                    this.ControlRectangle.Y + (int)((this.ControlRectangle.Height - this.LineWidth) * this.Value), 1);
+                    this.ControlRectangle.Y + this.LineWidth / 2 + (int)((this.ControlRectangle.Height - this.LineWidth) * this.Value), 1);
             }
 
             g.Dispose();

@@ -38,6 +38,7 @@ namespace LayeredSkin.Tests
         {
             Form form = new Form { ClientSize = new Size(width, height), StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) };
             form.Controls.Add(control);
+            Cursor.Position = new Point(width + 100, height + 100);
             form.Show();
             Pump();
             return form;
@@ -57,10 +58,48 @@ namespace LayeredSkin.Tests
             return bitmap;
         }
 
+        public static int Count(Bitmap bitmap, Func<Color, bool> match)
+        {
+            int count = 0;
+            for (int x = 0; x < bitmap.Width; x++)
+                for (int y = 0; y < bitmap.Height; y++)
+                    if (match(bitmap.GetPixel(x, y)))
+                        count++;
+            return count;
+        }
+
         public static void AssertColor(Color expected, Color actual, int tolerance = 8)
         {
             Assert.True(Math.Abs(expected.R - actual.R) <= tolerance && Math.Abs(expected.G - actual.G) <= tolerance
                 && Math.Abs(expected.B - actual.B) <= tolerance, "expected " + expected + " but was " + actual);
+        }
+    }
+}
+
+namespace LayeredSkin.Tests
+{
+    using System.Reflection;
+
+    public static class Raise
+    {
+        /// <summary>Calls a control's protected On... method, as Windows Forms does for a message.</summary>
+        public static void On(object control, string method, params object[] args)
+        {
+            control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null,
+                Array.ConvertAll(args, a => a.GetType()), null).Invoke(control, args);
+        }
+
+        public static MouseEventArgs Mouse(int x, int y, int clicks = 1)
+        {
+            return new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0);
+        }
+
+        public static Bitmap Filled(int width, int height, Color color)
+        {
+            Bitmap bitmap = new Bitmap(width, height);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                g.Clear(color);
+            return bitmap;
         }
     }
 }
