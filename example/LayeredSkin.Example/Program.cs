@@ -16,7 +16,14 @@ namespace LayeredSkin.Example
         private static void Main(string[] args)
         {
             Application.EnableVisualStyles();
-            LayeredForm form = new LayeredForm { Text = "LayeredSkin", ClientSize = new Size(640, 480) };
+            LayeredForm form = new LayeredForm
+            {
+                Text = "LayeredSkin",
+                ClientSize = new Size(640, 480),
+                BackColor = Color.White,
+                BackgroundColors = new[] { Color.AliceBlue, Color.LightSteelBlue },
+                Shadows = new[] { 0, 120 }
+            };
 
             // DirectUI：一个宿主控件上的元素
             Control duiHost = new Control { Bounds = new Rectangle(10, 10, 300, 220), BackColor = Color.WhiteSmoke };
