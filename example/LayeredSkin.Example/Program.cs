@@ -36,6 +36,12 @@ namespace LayeredSkin.Example
                 ShowBorder = true
             });
             root.Controls.Add(new DuiLabel { Bounds = new Rectangle(140, 10, 150, 24), Text = "DirectUI" });
+            root.Controls.Add(new DuiButton { Bounds = new Rectangle(10, 80, 100, 30), BaseColor = Color.SteelBlue, ForeColor = Color.White, IsPureColor = false, Text = "DuiButton" });
+            DuiComboBox combo = new DuiComboBox { Bounds = new Rectangle(140, 80, 150, 26), AutoDrawSelecedItem = true };
+            foreach (string item in new[] { "Red", "Green", "Blue" })
+                combo.Items.Add(new DuiLabel { Text = item, Height = 22 });
+            combo.SelectedIndex = 0;
+            root.Controls.Add(combo);
             form.Controls.Add(duiHost);
 
             // 按钮：光圈文字；滑块

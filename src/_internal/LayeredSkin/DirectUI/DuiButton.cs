@@ -86,6 +86,25 @@ namespace LayeredSkin.DirectUI
 
         protected virtual void DrawButton(Graphics g)
         {
+            Image image = this.ControlState == ControlStates.Pressed ? this.PressedImage
+                : this.ControlState == ControlStates.Hover ? this.HoverImage : this.NormalImage;
+            if (image != null)
+            {
+                g.DrawImage(image, this.AdaptImage ? new Rectangle(0, 0, image.Width, image.Height) : this.ClientRectangle);
+                return;
+            }
+            this.UpdatePath();
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            Color color = this.ControlState == ControlStates.Pressed ? ControlPaint.Dark(this.BaseColor, 0.1f)
+                : this.ControlState == ControlStates.Hover ? ControlPaint.Light(this.BaseColor) : this.BaseColor;
+            using (SolidBrush brush = new SolidBrush(color))
+                g.FillPath(brush, this.path);
+            if (!this.IsPureColor)
+                using (LinearGradientBrush gloss = new LinearGradientBrush(this.ClientRectangle, Color.FromArgb(150, Color.White), Color.FromArgb(0, Color.White), LinearGradientMode.Vertical))
+                    g.FillPath(gloss, this.path);
+            if (this.ShowBorder)
+                using (Pen pen = new Pen(ControlPaint.Dark(this.BaseColor)))
+                    g.DrawPath(pen, this.path);
         }
 
         protected override void OnPaint(PaintEventArgs e)
