@@ -57,6 +57,10 @@ namespace LayeredSkin.Example
                 HaloSize = 2,
                 TextShowMode = TextShowModes.Halo
             });
+            LayeredPictureBox picture = new LayeredPictureBox { Bounds = new Rectangle(330, 100, 120, 90), SizeMode = PictureBoxSizeMode.StretchImage, Interval = 500, MultiImageAnimation = true };
+            picture.Images = new Image[] { Filled(Color.Tomato), Filled(Color.Gold), Filled(Color.MediumSeaGreen) };
+            picture.Play();
+            form.Controls.Add(picture);
             form.Controls.Add(new LayeredTrackBar { Bounds = new Rectangle(330, 60, 200, 30), LineWidth = 8, Value = 0.3 });
             Application.Run(form);
         }

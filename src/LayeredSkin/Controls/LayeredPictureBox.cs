@@ -531,6 +531,7 @@ namespace LayeredSkin.Controls
             this.mImages = new Image[] { };
             this.mFrames = 0;
             this.mCurrentFrame = 0;
+            this.mTimer.Tick += TimerTick;
 
             DefaultImage = Properties.Resources.pic;
         }
