@@ -62,6 +62,20 @@ namespace LayeredSkin.Example
             picture.Play();
             form.Controls.Add(picture);
             form.Controls.Add(new LayeredTrackBar { Bounds = new Rectangle(330, 60, 200, 30), LineWidth = 8, Value = 0.3 });
+            // 选项卡：三张项目图片，两页，DUIControls 中一个按钮
+            LayeredTabControl tabs = new LayeredTabControl
+            {
+                Bounds = new Rectangle(10, 240, 300, 220),
+                ItemSize = new Size(80, 24),
+                ItemBackgroundImage = Filled(Color.LightGray),
+                ItemBackgroundImageHover = Filled(Color.Silver),
+                ItemBackgroundImageSelected = Filled(Color.White)
+            };
+            tabs.TabPages.Add(new LayeredTabPage { Text = "Page 1" });
+            tabs.TabPages.Add(new LayeredTabPage { Text = "Page 2" });
+            tabs.DUIControls.Add(new DuiButton { Bounds = new Rectangle(200, 26, 80, 22), BaseColor = Color.SteelBlue, ForeColor = Color.White, Text = "Dui" });
+            form.Controls.Add(tabs);
+
             Application.Run(form);
         }
 

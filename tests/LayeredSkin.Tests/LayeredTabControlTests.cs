@@ -1,0 +1,104 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using LayeredSkin.Controls;
+using LayeredSkin.DirectUI;
+using Xunit;
+
+namespace LayeredSkin.Tests
+{
+    public class LayeredTabControlTests
+    {
+        private static LayeredTabControl Tabs()
+        {
+            LayeredTabControl tabs = new LayeredTabControl
+            {
+                Size = new Size(200, 150),
+                ItemSize = new Size(60, 20),
+                ItemBackgroundImage = Raise.Filled(100, 20, Color.Gray),
+                ItemBackgroundImageHover = Raise.Filled(100, 20, Color.Gray),
+                ItemBackgroundImageSelected = Raise.Filled(100, 20, Color.Gray)
+            };
+            tabs.TabPages.Add(new LayeredTabPage { Text = "one" });
+            tabs.TabPages.Add(new LayeredTabPage { Text = "two" });
+            return tabs;
+        }
+
+        [Fact]
+        public void AClickOnTheSecondTabSelectsItAndItIsDrawnAsSelected()
+        {
+            LayeredTabControl tabs = Tabs();
+            using (Ui.Show(tabs))
+            {
+                Raise.On(tabs, "OnMouseClick", Raise.Mouse(150, 10));
+                Assert.Equal(1, tabs.SelectedIndex);
+                using (Bitmap shot = Ui.Snapshot(tabs))
+                {
+                    Ui.AssertColor(Color.WhiteSmoke, shot.GetPixel(95, 3));
+                    Ui.AssertColor(Color.LightBlue, shot.GetPixel(190, 3));
+                }
+                Assert.Equal(new Rectangle(12, 50, 176, 88), tabs.DisplayRectangle);
+            }
+        }
+
+        [Fact]
+        public void ElementsInDuiControlsAreDrawnWithTheBordersAndGetTheMouse()
+        {
+            LayeredTabControl tabs = Tabs();
+            DuiButton button = new DuiButton { Bounds = new Rectangle(120, 25, 60, 20), NormalImage = Raise.Filled(4, 4, Color.Red), PressedImage = Raise.Filled(4, 4, Color.Lime), AdaptImage = false };
+            tabs.DUIControls.Add(button);
+            tabs.Borders.LeftWidth = 3;
+            tabs.Borders.LeftColor = Color.Blue;
+            using (Ui.Show(tabs))
+            {
+                using (Bitmap shot = Ui.Snapshot(tabs))
+                {
+                    Ui.AssertColor(Color.Red, shot.GetPixel(150, 35));
+                    Ui.AssertColor(Color.Blue, shot.GetPixel(1, 30));
+                }
+                Raise.On(tabs, "OnMouseMove", Raise.Mouse(150, 35));
+                Raise.On(tabs, "OnMouseDown", Raise.Mouse(150, 35));
+                using (Bitmap shot = Ui.Snapshot(tabs))
+                    Ui.AssertColor(Color.Lime, shot.GetPixel(150, 35));
+            }
+        }
+
+        [Fact]
+        public void HotTrackSelectsTheTabUnderThePointer()
+        {
+            LayeredTabControl tabs = Tabs();
+            using (Ui.Show(tabs))
+            {
+                Raise.On(tabs, "OnMouseMove", Raise.Mouse(150, 10));
+                Assert.Equal(0, tabs.SelectedIndex);
+                tabs.HotTrack = true;
+                Raise.On(tabs, "OnMouseMove", Raise.Mouse(150, 10));
+                Assert.Equal(1, tabs.SelectedIndex);
+            }
+        }
+
+        [Fact]
+        public void TheTabControlCanBeAddedToAFormBeforeOrAfterItsPages()
+        {
+            using (Form form = new Form { Font = new Font(FontFamily.GenericSerif, 11) })
+            {
+                LayeredTabControl before = new LayeredTabControl();
+                form.Controls.Add(before);
+                before.TabPages.Add(new LayeredTabPage());
+                form.Controls.Add(Tabs());
+                Assert.Same(form.Font, before.Font);
+                Assert.Equal(2, form.Controls.Count);
+            }
+        }
+
+        [Fact]
+        public void TheEditorMakesLayeredTabPages()
+        {
+            var editor = new LayeredTabPageCollectionEditor(typeof(TabControl.TabPageCollection));
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            Assert.Equal(new[] { typeof(LayeredTabPage) }, (Type[])typeof(LayeredTabPageCollectionEditor).GetMethod("CreateNewItemTypes", flags).Invoke(editor, null));
+            Assert.IsType<LayeredTabPage>(typeof(LayeredTabPageCollectionEditor).GetMethod("CreateInstance", flags).Invoke(editor, new object[] { typeof(LayeredTabPage) }));
+        }
+    }
+}
