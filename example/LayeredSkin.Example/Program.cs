@@ -42,6 +42,7 @@ namespace LayeredSkin.Example
                 combo.Items.Add(new DuiLabel { Text = item, Height = 22 });
             combo.SelectedIndex = 0;
             root.Controls.Add(combo);
+            root.Controls.Add(new DuiTextBox { Bounds = new Rectangle(10, 120, 280, 90), Multiline = true, Text = "DuiTextBox: type here.\nMulti-line text wraps to the width and scrolls when it grows taller than the box." });
             form.Controls.Add(duiHost);
 
             // 按钮：光圈文字；滑块

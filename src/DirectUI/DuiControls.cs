@@ -23,6 +23,23 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         public DuiTextBox()
         {
+            _lines = new List<int> { 0 };
+            _verticalSpace = 2;
+            _isInsert = true;
+            _text = string.Empty;
+            _barWidth = 8;
+            _showScrollBar = true;
+            _caretColor = Color.Black;
+            _selectionBackColor = SystemColors.Highlight;
+            _selectionColor = SystemColors.HighlightText;
+            _textRenderMode = System.Drawing.Text.TextRenderingHint.AntiAlias;
+            _scrollBar = new DuiScrollBar { Visible = false, NormalColor = Color.DarkGray, HoverColor = Color.Gray, PressColor = Color.DimGray, BackColor = Color.Gainsboro };
+            _scrollBar.ValueChanged += Scroll_ValueChanged;
+            sliderTimer = new Timer { Interval = 500 };
+            sliderTimer.Tick += sliderTimer_Tick;
+            CanFocus = true;
+            Cursor = Cursors.IBeam;
+            BackColor = Color.White;
         }
 
         /// <summary>
@@ -118,10 +135,14 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return 0;
+                return _scrollValue;
             }
             set
             {
+                value = Math.Max(0, Math.Min(_maxRollSize, value));
+                if (value == _scrollValue) return;
+                _scrollValue = value;
+                LayoutContent();
             }
         }
 
@@ -133,10 +154,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 System.Drawing.Text.TextRenderingHint result = default(System.Drawing.Text.TextRenderingHint);
+                result = _textRenderMode;
                 return result;
             }
             set
             {
+                _textRenderMode = value;
+                Invalidate();
             }
         }
 
@@ -148,10 +172,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 string result = null;
+                result = _text;
                 return result;
             }
             set
             {
+                InsertDuiControls(0, Controls.Count, StringToDuiControl(value ?? string.Empty));
+                CaretIndex = 0;
             }
         }
 
@@ -163,10 +190,14 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return 0;
+                return _caretIndex;
             }
             set
             {
+                _caretIndex = Math.Max(0, Math.Min(Controls.Count, value));
+                _selectionStart = _caretIndex;
+                _selectionLength = 0;
+                Invalidate();
             }
         }
 
@@ -178,10 +209,11 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return true;
+                return _isInsert;
             }
             set
             {
+                _isInsert = value;
             }
         }
 
@@ -192,10 +224,12 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return true;
+                return _multiline;
             }
             set
             {
+                _multiline = value;
+                LayoutContent();
             }
         }
 
@@ -207,10 +241,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Color result = default(Color);
+                result = _caretColor;
                 return result;
             }
             set
             {
+                _caretColor = value;
+                Invalidate();
             }
         }
 
@@ -222,10 +259,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Color result = default(Color);
+                result = _selectionBackColor;
                 return result;
             }
             set
             {
+                _selectionBackColor = value;
+                Invalidate();
             }
         }
 
@@ -237,10 +277,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Color result = default(Color);
+                result = _selectionColor;
                 return result;
             }
             set
             {
+                _selectionColor = value;
+                Invalidate();
             }
         }
 
@@ -252,10 +295,14 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return 0;
+                return _selectionStart;
             }
             set
             {
+                _selectionStart = Math.Max(0, Math.Min(Controls.Count, value));
+                _selectionLength = Math.Min(_selectionLength, Controls.Count - _selectionStart);
+                _caretIndex = _selectionStart + _selectionLength;
+                Invalidate();
             }
         }
 
@@ -266,10 +313,13 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return 0;
+                return _selectionLength;
             }
             set
             {
+                _selectionLength = Math.Max(0, Math.Min(Controls.Count - _selectionStart, value));
+                _caretIndex = _selectionStart + _selectionLength;
+                Invalidate();
             }
         }
 
@@ -281,6 +331,7 @@ namespace LayeredSkin.DirectUI
             get
             {
                 string result = null;
+                result = string.Concat(Array.ConvertAll(Chars(_selectionStart, _selectionLength), c => c.ToString()));
                 return result;
             }
         }
@@ -292,10 +343,11 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return true;
+                return _readOnly;
             }
             set
             {
+                _readOnly = value;
             }
         }
 
@@ -306,10 +358,12 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return true;
+                return _showScrollBar;
             }
             set
             {
+                _showScrollBar = value;
+                LayoutContent();
             }
         }
 
@@ -321,10 +375,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Color result = default(Color);
+                result = _scrollBar.NormalColor;
                 return result;
             }
             set
             {
+                _scrollBar.NormalColor = value;
+                Invalidate();
             }
         }
 
@@ -336,10 +393,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Color result = default(Color);
+                result = _scrollBar.HoverColor;
                 return result;
             }
             set
             {
+                _scrollBar.HoverColor = value;
+                Invalidate();
             }
         }
 
@@ -351,10 +411,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Color result = default(Color);
+                result = _scrollBar.PressColor;
                 return result;
             }
             set
             {
+                _scrollBar.PressColor = value;
+                Invalidate();
             }
         }
 
@@ -366,10 +429,13 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Color result = default(Color);
+                result = _scrollBar.BackColor;
                 return result;
             }
             set
             {
+                _scrollBar.BackColor = value;
+                Invalidate();
             }
         }
 
@@ -380,11 +446,100 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                return true;
+                return _autoHeight;
             }
             set
             {
+                _autoHeight = value;
+                LayoutContent();
             }
+        }
+
+        private bool _caretVisible;
+
+        private bool _updating;
+
+        private static readonly StringFormat Format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap };
+
+        private int LineHeight
+        {
+            get { return Font.Height + _verticalSpace; }
+        }
+
+        /// <summary>
+        /// 从 start 起 length 项中的字符（内嵌元素不计）
+        /// </summary>
+        private char[] Chars(int start, int length)
+        {
+            List<char> chars = new List<char>();
+            for (int i = start; i < start + length; i++)
+                if (Controls[i].Tag is char)
+                    chars.Add((char)Controls[i].Tag);
+            return chars.ToArray();
+        }
+
+        private int LineOf(int index)
+        {
+            int line = _lines.Count - 1;
+            while (line > 0 && _lines[line] > index)
+                line--;
+            return line;
+        }
+
+        /// <summary>
+        /// 插入符的位置
+        /// </summary>
+        private Point CaretPoint
+        {
+            get
+            {
+                Rectangle rect = GetDrawRect();
+                if (_caretIndex < Controls.Count)
+                    return Controls[_caretIndex].Location;
+                if (Controls.Count == 0)
+                    return new Point(rect.X, rect.Y - _scrollValue);
+                DuiBaseControl last = Controls[Controls.Count - 1];
+                return _multiline && "\n".Equals(last.Text) ? new Point(rect.X, last.Top + LineHeight) : new Point(last.Left + last.Width, last.Top);
+            }
+        }
+
+        /// <summary>
+        /// 离 point 最近的插入位置
+        /// </summary>
+        private int HitIndex(Point point)
+        {
+            int line = Math.Max(0, Math.Min(_lines.Count - 1, (point.Y - GetDrawRect().Y + _scrollValue) / LineHeight));
+            int end = line + 1 < _lines.Count ? _lines[line + 1] : Controls.Count;
+            for (int i = _lines[line]; i < end; i++)
+                if ("\n".Equals(Controls[i].Text) && Controls[i].Tag is char || point.X < Controls[i].Left + Controls[i].Width / 2)
+                    return i;
+            return end;
+        }
+
+        /// <summary>
+        /// 移动插入符，select 为真时从选择的另一端扩展选择，并滚动到插入符可见
+        /// </summary>
+        private void MoveCaret(int index, bool select)
+        {
+            int anchor = _selectionLength == 0 ? _caretIndex : _caretIndex == _selectionStart ? _selectionStart + _selectionLength : _selectionStart;
+            index = Math.Max(0, Math.Min(Controls.Count, index));
+            if (!select)
+                anchor = index;
+            _caretIndex = index;
+            _selectionStart = Math.Min(anchor, index);
+            _selectionLength = Math.Abs(anchor - index);
+            Rectangle rect = GetDrawRect();
+            Point caret = CaretPoint;
+            if (caret.Y < rect.Top)
+                RollSize -= rect.Top - caret.Y;
+            else if (caret.Y + LineHeight > rect.Bottom)
+                RollSize += caret.Y + LineHeight - rect.Bottom;
+            Invalidate();
+        }
+
+        private DuiMouseEventArgs ToScrollBar(MouseEventArgs e)
+        {
+            return new DuiMouseEventArgs(e.Button, e.Clicks, e.X - _scrollBar.Left, e.Y - _scrollBar.Top, e.Delta);
         }
 
         #region Overrides
@@ -394,6 +549,9 @@ namespace LayeredSkin.DirectUI
         public DuiBaseControl[] StringToDuiControl(string text)
         {
             DuiBaseControl[] result = null;
+            result = new DuiBaseControl[text.Length];
+            for (int i = 0; i < text.Length; i++)
+                result[i] = new DuiBaseControl { Text = text[i].ToString(), Tag = text[i], Visible = false };
             return result;
         }
         #endregion
@@ -402,15 +560,24 @@ namespace LayeredSkin.DirectUI
 
         private void sliderTimer_Tick(object sender, DuiMouseEventArgs e)
         {
+            // 拖动选择到文本区域之外时滚动
+            Rectangle rect = GetDrawRect();
+            if (e.Y < rect.Top)
+                RollSize -= LineHeight;
+            else if (e.Y > rect.Bottom)
+                RollSize += LineHeight;
         }
 
         private void sliderTimer_Tick(object sender, EventArgs e)
         {
+            _caretVisible = !_caretVisible;
+            Invalidate();
         }
 
         private Rectangle GetDrawRect()
         {
             Rectangle result = default(Rectangle);
+            result = new Rectangle(Padding.Left, Padding.Top, Math.Max(0, Width - Padding.Horizontal - (_multiline && _showScrollBar ? _barWidth : 0)), Math.Max(0, Height - Padding.Vertical));
             return result;
         }
 
@@ -419,10 +586,55 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         public virtual void LayoutContent()
         {
+            if (_lines == null || _updating)
+                return;
+            bool suspend = SuspendInvalidate;
+            SuspendInvalidate = true;
+            Rectangle rect = GetDrawRect();
+            int lineHeight = LineHeight, x = 0, y = 0;
+            _lines.Clear();
+            _lines.Add(0);
+            using (Bitmap bitmap = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bitmap))
+                for (int i = 0; i < Controls.Count; i++)
+                {
+                    DuiBaseControl item = Controls[i];
+                    char c = item.Tag is char ? (char)item.Tag : '\0';
+                    int width = c == '\n' ? 0 : item.Tag is char ? (int)Math.Ceiling(g.MeasureString(item.Text, Font, PointF.Empty, Format).Width) : item.Width;
+                    if (_multiline && x > 0 && x + width > rect.Width)
+                    {
+                        x = 0;
+                        y += lineHeight;
+                        _lines.Add(i);
+                    }
+                    Point location = new Point(rect.X + x, rect.Y + y - _scrollValue);
+                    item.Bounds = new Rectangle(location, item.Tag is char ? new Size(width, Font.Height) : item.Size);
+                    x += width;
+                    if (_multiline && c == '\n')
+                    {
+                        x = 0;
+                        y += lineHeight;
+                        _lines.Add(i + 1);
+                    }
+                }
+            int contentHeight = y + lineHeight;
+            _maxRollSize = Math.Max(0, contentHeight - rect.Height);
+            _scrollBar.Visible = _multiline && _showScrollBar && _maxRollSize > 0;
+            _barHeight = rect.Height * rect.Height / Math.Max(1, contentHeight);
+            _scrollBar.Bounds = new Rectangle(Width - Padding.Right - _barWidth, Padding.Top, _barWidth, rect.Height);
+            _scrollBar.ThumbLength = _barHeight;
+            SuspendInvalidate = suspend;
+            if (_autoHeight && _multiline && Height != contentHeight + Padding.Vertical)
+                Height = contentHeight + Padding.Vertical;
+            else if (_scrollValue > _maxRollSize)
+                RollSize = _maxRollSize;
+            ScrollChange();
+            Invalidate();
         }
 
         private void Scroll_ValueChanged(object sender, EventArgs e)
         {
+            RollSize = (int)Math.Round(_scrollBar.Value * _maxRollSize);
         }
 
         /// <summary>
@@ -430,6 +642,7 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         private void ScrollChange()
         {
+            _scrollBar.Value = _maxRollSize > 0 ? (double)_scrollValue / _maxRollSize : 0;
         }
 
         /// <summary>
@@ -437,11 +650,22 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         public void Copy()
         {
+            if (_selectionLength > 0)
+                Clipboard.SetText(SelectedText);
         }
 
         private static MemoryStream ToMemoryStream(object data)
         {
             MemoryStream result = null;
+            if (data is MemoryStream)
+                result = (MemoryStream)data;
+            else if (data is Stream)
+            {
+                result = new MemoryStream();
+                ((Stream)data).CopyTo(result);
+            }
+            else if (data != null)
+                result = new MemoryStream(System.Text.Encoding.Unicode.GetBytes(data.ToString()));
             return result;
         }
 
@@ -450,6 +674,11 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         public void Paste()
         {
+            object data = Clipboard.GetDataObject() == null ? null : Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
+            MemoryStream stream = data as string == null ? ToMemoryStream(data) : null;
+            string text = stream != null ? System.Text.Encoding.Unicode.GetString(stream.ToArray()).TrimEnd('\0') : data as string;
+            if (!string.IsNullOrEmpty(text))
+                AddWord(_multiline ? text.Replace("\r\n", "\n") : text.Replace("\r\n", " "));
         }
 
         /// <summary>
@@ -457,6 +686,10 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         public void Cut()
         {
+            if (_readOnly)
+                return;
+            Copy();
+            AddWord('\0', Keys.Delete);
         }
 
         /// <summary>
@@ -464,20 +697,84 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
+            base.OnPaint(e);
+            Graphics g = e.Graphics;
+            g.TextRenderingHint = _textRenderMode;
+            System.Drawing.Drawing2D.GraphicsState state = g.Save();
+            g.IntersectClip(GetDrawRect());
+            using (SolidBrush fore = new SolidBrush(ForeColor))
+            using (SolidBrush selection = new SolidBrush(_selectionColor))
+            using (SolidBrush selectionBack = new SolidBrush(_selectionBackColor))
+                for (int i = 0; i < Controls.Count; i++)
+                {
+                    DuiBaseControl item = Controls[i];
+                    bool selected = i >= _selectionStart && i < _selectionStart + _selectionLength;
+                    if (selected)
+                        g.FillRectangle(selectionBack, item.Bounds);
+                    if (item.Tag is char && (char)item.Tag != '\n')
+                        g.DrawString(item.Text, Font, selected ? selection : fore, item.Location, Format);
+                }
+            if (Focused && _caretVisible)
+                using (Pen pen = new Pen(_caretColor))
+                {
+                    Point caret = CaretPoint;
+                    g.DrawLine(pen, caret.X, caret.Y, caret.X, caret.Y + Font.Height);
+                }
+            g.Restore(state);
+            if (_scrollBar.Visible)
+                _scrollBar.RenderTo(g);
         }
         private void AddWord(string newText)
         {
+            if (_readOnly)
+                return;
+            int start = _selectionLength > 0 ? _selectionStart : _caretIndex;
+            int length = _selectionLength > 0 ? _selectionLength : _isInsert ? 0 : Math.Min(newText.Length, Controls.Count - start);
+            InsertDuiControls(start, length, StringToDuiControl(newText));
+            MoveCaret(start + newText.Length, false);
         }
         private void AddWord(Char newText, Keys key)
         {
+            // Back、Delete 删除选中内容或插入符前后的一项，其余按键输入字符
+            if (_readOnly)
+                return;
+            if (key != Keys.Back && key != Keys.Delete)
+                AddWord(newText);
+            else if (_selectionLength > 0)
+            {
+                int start = _selectionStart;
+                InsertDuiControls(start, _selectionLength, new DuiBaseControl[0]);
+                MoveCaret(start, false);
+            }
+            else if (key == Keys.Back && _caretIndex > 0)
+            {
+                InsertDuiControls(_caretIndex - 1, 1, new DuiBaseControl[0]);
+                MoveCaret(_caretIndex - 1, false);
+            }
+            else if (key == Keys.Delete && _caretIndex < Controls.Count)
+                InsertDuiControls(_caretIndex, 1, new DuiBaseControl[0]);
         }
 
         private void AddWord(Char newText)
         {
+            AddWord(newText.ToString());
         }
 
         private void InsertDuiControls(int point, int length, DuiBaseControl[] arr)
         {
+            _updating = true;
+            for (int i = 0; i < length; i++)
+            {
+                DuiBaseControl item = Controls[point];
+                Controls.RemoveAt(point);
+                item.Dispose();
+            }
+            for (int i = 0; i < arr.Length; i++)
+                Controls.Insert(point + i, arr[i]);
+            _updating = false;
+            _text = new string(Chars(0, Controls.Count));
+            LayoutContent();
+            OnTextChanged(EventArgs.Empty);
         }
         #endregion
 
@@ -486,6 +783,9 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         internal override void OnMouseLeave(EventArgs e)
         {
+            base.OnMouseLeave(e);
+            if (_scrollBar.IsMouseEnter)
+                _scrollBar.OnMouseLeave(e);
         }
 
         /// <summary>
@@ -493,6 +793,26 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         internal override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
+            if (_scrolling)
+            {
+                _scrollBar.OnMouseMove(ToScrollBar(e));
+                return;
+            }
+            bool overBar = _scrollBar.Visible && _scrollBar.Bounds.Contains(e.Location);
+            if (overBar != _scrollBar.IsMouseEnter)
+            {
+                if (overBar)
+                    _scrollBar.OnMouseEnter(e);
+                else
+                    _scrollBar.OnMouseLeave(e);
+                Invalidate();
+            }
+            if (_mouseDown)
+            {
+                sliderTimer_Tick(this, (DuiMouseEventArgs)e);
+                MoveCaret(HitIndex(e.Location), true);
+            }
         }
 
         /// <summary>
@@ -500,6 +820,15 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         internal override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
+            if (_scrollBar.Visible && _scrollBar.Bounds.Contains(e.Location))
+            {
+                _scrolling = true;
+                _scrollBar.OnMouseDown(ToScrollBar(e));
+                return;
+            }
+            _mouseDown = true;
+            CaretIndex = HitIndex(e.Location);
         }
 
         /// <summary>
@@ -507,6 +836,11 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         internal override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
+            if (_scrolling)
+                _scrollBar.OnMouseUp(ToScrollBar(e));
+            _scrolling = false;
+            _mouseDown = false;
         }
 
         /// <summary>
@@ -514,6 +848,9 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
+            base.OnKeyPress(e);
+            if (!char.IsControl(e.KeyChar))
+                AddWord(e.KeyChar);
         }
 
         /// <summary>
@@ -521,6 +858,56 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnKeyDown(KeyEventArgs e)
         {
+            base.OnKeyDown(e);
+            int line = LineOf(_caretIndex);
+            switch (e.KeyCode)
+            {
+                case Keys.Left:
+                case Keys.Right:
+                    MoveCaret(_caretIndex + (e.KeyCode == Keys.Left ? -1 : 1), e.Shift);
+                    break;
+                case Keys.Up:
+                case Keys.Down:
+                    Point caret = CaretPoint;
+                    MoveCaret(HitIndex(new Point(caret.X, caret.Y + 1 + (e.KeyCode == Keys.Up ? -LineHeight : LineHeight))), e.Shift);
+                    break;
+                case Keys.Home:
+                    MoveCaret(_lines[line], e.Shift);
+                    break;
+                case Keys.End:
+                    MoveCaret(line + 1 < _lines.Count ? _lines[line + 1] - (Chars(_lines[line + 1] - 1, 1)[0] == '\n' ? 1 : 0) : Controls.Count, e.Shift);
+                    break;
+                case Keys.Back:
+                case Keys.Delete:
+                    AddWord('\0', e.KeyCode);
+                    break;
+                case Keys.Enter:
+                    if (_multiline)
+                        AddWord('\n');
+                    break;
+                case Keys.Insert:
+                    IsInsert = !IsInsert;
+                    break;
+                case Keys.A:
+                    if (e.Control)
+                    {
+                        _caretIndex = _selectionLength = 0;
+                        MoveCaret(Controls.Count, true);
+                    }
+                    break;
+                case Keys.C:
+                    if (e.Control)
+                        Copy();
+                    break;
+                case Keys.X:
+                    if (e.Control)
+                        Cut();
+                    break;
+                case Keys.V:
+                    if (e.Control)
+                        Paste();
+                    break;
+            }
         }
 
         /// <summary>
@@ -528,6 +915,9 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnPreviewKeyDown(PreviewKeyDownEventArgs e)
         {
+            base.OnPreviewKeyDown(e);
+            if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right || e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
+                e.IsInputKey = true;
         }
 
         /// <summary>
@@ -535,6 +925,12 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnFocusedChanged(EventArgs e)
         {
+            _caretVisible = Focused;
+            if (Focused)
+                sliderTimer.Start();
+            else
+                sliderTimer.Stop();
+            base.OnFocusedChanged(e);
         }
 
         /// <summary>
@@ -542,6 +938,8 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnForeColorChanged(EventArgs e)
         {
+            base.OnForeColorChanged(e);
+            Invalidate();
         }
 
         /// <summary>
@@ -549,6 +947,8 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnFontChanged(EventArgs e)
         {
+            base.OnFontChanged(e);
+            LayoutContent();
         }
 
         /// <summary>
@@ -556,6 +956,8 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         internal override void OnControlAdded(DuiControlEventArgs e)
         {
+            base.OnControlAdded(e);
+            LayoutContent();
         }
 
         /// <summary>
@@ -563,6 +965,8 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
+            LayoutContent();
         }
 
         /// <summary>
@@ -570,6 +974,8 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void OnMouseWheel(MouseEventArgs e)
         {
+            base.OnMouseWheel(e);
+            RollSize -= e.Delta / 120 * LineHeight * 3;
         }
 
         /// <summary>
@@ -582,6 +988,8 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected void OnTextChanged(EventArgs e)
         {
+            if (TextChanged != null)
+                TextChanged(this, e);
         }
 
         /// <summary>
@@ -589,6 +997,13 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                sliderTimer.Stop();
+                sliderTimer.Dispose();
+                _scrollBar.Dispose();
+            }
+            base.Dispose(disposing);
         }
         #endregion
     }

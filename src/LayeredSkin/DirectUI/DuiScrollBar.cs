@@ -66,7 +66,7 @@ namespace LayeredSkin.DirectUI
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            using (SolidBrush brush = new SolidBrush(IsMouseDown ? PressColor : IsMouseEnter ? HoverColor : NormalColor))
+            using (SolidBrush brush = new SolidBrush(dragOffset >= 0 ? PressColor : IsMouseEnter ? HoverColor : NormalColor))
                 e.Graphics.FillRectangle(brush, ThumbRectangle);
         }
 
