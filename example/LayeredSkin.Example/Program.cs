@@ -77,6 +77,12 @@ namespace LayeredSkin.Example
             tabs.DUIControls.Add(new DuiButton { Bounds = new Rectangle(200, 26, 80, 22), BaseColor = Color.SteelBlue, ForeColor = Color.White, Text = "Dui" });
             form.Controls.Add(tabs);
 
+            // Flash：影片路径取自命令行
+            LayeredFlashBox flash = new LayeredFlashBox { Bounds = new Rectangle(330, 240, 290, 220) };
+            if (args.Length > 0)
+                flash.FlashProperty_Movie = args[0];
+            form.Controls.Add(flash);
+
             Application.Run(form);
         }
 

@@ -29,7 +29,7 @@ namespace LayeredSkin.Controls
             GCHandle handle = GCHandle.Alloc(ocx, GCHandleType.Pinned);
             try
             {
-                code = FlashPlayerNative.LoadOcxCodeFromMemory((uint)handle.AddrOfPinnedObject().ToInt64(), (uint)ocx.Length);
+                code = FlashPlayerNative.LoadOcxCodeFromMemory(handle.AddrOfPinnedObject(), (uint)ocx.Length);
             }
             finally
             {
@@ -42,7 +42,7 @@ namespace LayeredSkin.Controls
         {
             if (code == 0)
                 throw new InvalidOperationException("Flash 控件代码加载失败");
-            className = Marshal.PtrToStringUni(new IntPtr(FlashPlayerNative.GetClassName(code)));
+            className = Marshal.PtrToStringUni(FlashPlayerNative.GetClassName(code));
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace FlashPlayerInterop
         #region DllFunctions
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_LoadOCXCodeFromMemory", CallingConvention = CallingConvention.StdCall)]
-        public static extern UInt32 LoadOcxCodeFromMemory(UInt32 p0, UInt32 p1);
+        public static extern UInt32 LoadOcxCodeFromMemory(IntPtr p0, UInt32 p1);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_LoadRegisteredOCX", CallingConvention = CallingConvention.StdCall)]
         public static extern UInt32 LoadRegisteredOcx();
@@ -18,13 +18,13 @@ namespace FlashPlayerInterop
         public static extern Int32 UnloadCode(UInt32 p0);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_GetClassNameW", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 GetClassName(UInt32 p0);
+        public static extern IntPtr GetClassName(UInt32 p0);
         
         [DllImport(@"flash.dll", EntryPoint = "FPCCallFunctionBSTR", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 CallFunctionBstr(Int32 p0, Int32 p1, ref Int32 p2);
+        public static extern Int32 CallFunctionBstr(Int32 p0, IntPtr p1, ref IntPtr p2);
 
         [DllImport(@"flash.dll", EntryPoint = "FPCSetReturnValueW", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 SetReturnValue(Int32 p0, Int32 p1);
+        public static extern Int32 SetReturnValue(Int32 p0, IntPtr p1);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_SetSoundVolume", CallingConvention = CallingConvention.StdCall)]
         public static extern Int32 SetSoundVolume(UInt32 p0, Int32 p1);
@@ -45,10 +45,10 @@ namespace FlashPlayerInterop
         public static extern Int32 SetEventListener(Int32 p0, LayeredSkin.EventsListener p1, Int32 p2);
 
         [DllImport(@"flash.dll", EntryPoint = "FPCPutMovieUsingStream", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 PutMovieUsingStream(Int32 p0, out Int32 p1);
+        public static extern Int32 PutMovieUsingStream(Int32 p0, out IntPtr p1);
 
         [DllImport(@"flash.dll", EntryPoint = "FPCLoadMovieUsingStream", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 LoadMovieUsingStream(Int32 p0, Int32 p1, out Int32 p2);
+        public static extern Int32 LoadMovieUsingStream(Int32 p0, Int32 p1, out IntPtr p2);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_AddOnLoadExternalResourceHandlerW", CallingConvention = CallingConvention.StdCall)]
         public static extern Int32 AddOnLoadExternalResourceHandler(UInt32 p0, LayeredSkin.LoadExternalResourceHandler p1, Int32 p2);
@@ -72,16 +72,16 @@ namespace FlashPlayerInterop
         public static extern Int32 GetAxHwnd(Int32 p0);
                   
         [DllImport(@"flash.dll", EntryPoint = "FPC_IStream_AddRef", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 StreamAddRef(Int32 p0);
+        public static extern Int32 StreamAddRef(IntPtr p0);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_IStream_Release", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 StreamRelease(Int32 p0);
+        public static extern Int32 StreamRelease(IntPtr p0);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_IStream_Write", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 StreamWrite(Int32 p0, Int32 p1, Int32 p2, out UInt32 p3);
+        public static extern Int32 StreamWrite(IntPtr p0, IntPtr p1, Int32 p2, out UInt32 p3);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_IStream_SetSize", CallingConvention = CallingConvention.StdCall)]
-        public static extern Int32 StreamSetSize(Int32 p0, UInt32 p1);
+        public static extern Int32 StreamSetSize(IntPtr p0, UInt32 p1);
 
         [DllImport(@"flash.dll", EntryPoint = "FPC_SetContext", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
         public static extern void SetContext(Int32 p0, string p1);
@@ -112,7 +112,7 @@ namespace FlashPlayerInterop
         internal extern static Int32 DeleteObject(Int32 p0);
 
         [DllImport(@"gdi32.dll", EntryPoint = "GetObject")]
-        internal extern static Int32 GetObject(Int32 p0, Int32 p1, Int32 p2);
+        internal extern static Int32 GetObject(Int32 p0, Int32 p1, IntPtr p2);
 
         #endregion
 
@@ -240,7 +240,7 @@ namespace FlashPlayerInterop
         internal extern static Int32 TargetCurrentLabel(
             Int32 p0,
             String p1,
-            Int32 p2,
+            IntPtr p2,
             ref Int32 p3
             );
 
@@ -267,7 +267,7 @@ namespace FlashPlayerInterop
         internal extern static Int32 GetVariable(
             Int32 p0,
             String p1,
-            Int32 p2,
+            IntPtr p2,
             ref Int32 p3
             );
 
@@ -284,7 +284,7 @@ namespace FlashPlayerInterop
             Int32 p0,
             String p1,
             Int32 p2,
-            Int32 p3,
+            IntPtr p3,
             ref Int32 p4
             );
 
@@ -413,7 +413,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetMovieW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetMovie(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -438,7 +438,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetWModeW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetWMode(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -451,7 +451,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetSAlignW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetSAlign(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -476,7 +476,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetBaseW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetBase(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -489,7 +489,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetScaleW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetScale(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -526,7 +526,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetBGColorW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetBgColor(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -539,7 +539,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetQuality2W", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetQuality2(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -552,7 +552,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetSWRemoteW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetSwRemote(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -565,7 +565,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetStackingW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetStacking(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -578,7 +578,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetFlashVarsW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetFlashVars(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -591,7 +591,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetAllowScriptAccessW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetAllowScriptAccess(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
@@ -604,7 +604,7 @@ namespace FlashPlayerInterop
         [DllImport("flash.dll", EntryPoint = "FPC_GetMovieDataW", CharSet = CharSet.Unicode)]
         internal extern static Int32 GetMovieData(
             Int32 p0,
-            Int32 p1,
+            IntPtr p1,
             ref Int32 p2
             );
 
