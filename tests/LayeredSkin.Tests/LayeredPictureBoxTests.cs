@@ -51,9 +51,15 @@ namespace LayeredSkin.Tests
             return Image.FromStream(new MemoryStream(bytes.ToArray()));
         }
 
-        private static Bitmap Shot(LayeredPictureBox box)
+        /// <summary>Records each frame index raised and the colour then drawn in the middle of the box.</summary>
+        private static void Record(LayeredPictureBox box, List<int> frames, List<Color> colours)
         {
-            return Ui.Snapshot(box);
+            box.OnFrameChanged += (s, e) =>
+            {
+                frames.Add(((PictureBoxFrameChangedEventArgs)e).FrameIndex);
+                using (Bitmap shot = Ui.Snapshot(box))
+                    colours.Add(shot.GetPixel(100, 50));
+            };
         }
 
         /// <summary>Pumps messages until the condition holds or a second has passed.</summary>
@@ -75,7 +81,7 @@ namespace LayeredSkin.Tests
         {
             LayeredPictureBox box = new LayeredPictureBox { SizeMode = mode, BackColor = Color.White, Image = Raise.Filled(20, 20, Color.Red) };
             using (Ui.Show(box))
-            using (Bitmap shot = Shot(box))
+            using (Bitmap shot = Ui.Snapshot(box))
             {
                 Ui.AssertColor(Color.Red, shot.GetPixel(x, y));
                 if (blankX >= 0)
@@ -88,7 +94,7 @@ namespace LayeredSkin.Tests
         {
             LayeredPictureBox box = new LayeredPictureBox { BackColor = Color.White, Image = Raise.Filled(400, 100, Color.Red) };
             using (Ui.Show(box))
-            using (Bitmap shot = Shot(box))
+            using (Bitmap shot = Ui.Snapshot(box))
             {
                 Ui.AssertColor(Color.Red, shot.GetPixel(195, 35));
                 Ui.AssertColor(Color.White, shot.GetPixel(100, 10));
@@ -103,7 +109,7 @@ namespace LayeredSkin.Tests
             Assert.NotNull(box.DefaultImage);
             box.DefaultImage = Raise.Filled(4, 4, Color.Blue);
             using (Ui.Show(box))
-            using (Bitmap shot = Shot(box))
+            using (Bitmap shot = Ui.Snapshot(box))
                 Ui.AssertColor(Color.Blue, shot.GetPixel(100, 50));
             Assert.Same(box.DefaultImage, box.ResultImage);
         }
@@ -115,12 +121,7 @@ namespace LayeredSkin.Tests
             box.Images = new Image[] { Raise.Filled(4, 4, Color.Red), Raise.Filled(4, 4, Color.Lime), Raise.Filled(4, 4, Color.Blue) };
             var frames = new List<int>();
             var colours = new List<Color>();
-            box.OnFrameChanged += (s, e) =>
-            {
-                frames.Add(((PictureBoxFrameChangedEventArgs)e).FrameIndex);
-                using (Bitmap shot = Shot(box))
-                    colours.Add(shot.GetPixel(100, 50));
-            };
+            Record(box, frames, colours);
             using (Ui.Show(box))
             {
                 box.Play();
@@ -140,12 +141,7 @@ namespace LayeredSkin.Tests
             LayeredPictureBox box = new LayeredPictureBox { SizeMode = PictureBoxSizeMode.StretchImage, Interval = 20, Image = Gif(3) };
             var frames = new List<int>();
             var colours = new List<Color>();
-            box.OnFrameChanged += (s, e) =>
-            {
-                frames.Add(((PictureBoxFrameChangedEventArgs)e).FrameIndex);
-                using (Bitmap shot = Shot(box))
-                    colours.Add(shot.GetPixel(100, 50));
-            };
+            Record(box, frames, colours);
             using (Ui.Show(box))
             {
                 box.Play();
