@@ -89,6 +89,7 @@ namespace LayeredSkin.DirectUI
         {
             controls = new DuiControlCollection(this);
             borders = new Borders(this);
+            layoutEngine = LayoutEngine; // 布局引擎随元素创建并订阅 ControlAdded；DuiTextBox 返回 null，不创建
             size = new Size(100, 23);
             clientRectangle = new Rectangle(Point.Empty, size);
         }
@@ -906,7 +907,6 @@ namespace LayeredSkin.DirectUI
 
         internal virtual void OnControlAdded(DuiControlEventArgs e)
         {
-            if (LayoutEngine != null) { } // 确保布局引擎已订阅 ControlAdded
             if (controlAdded != null) controlAdded(e.Control, e);
             e.Control.Invalidate();
         }
