@@ -41,6 +41,10 @@ namespace LayeredSkin.Tests
                 host.ClickAt(110, 20);
                 Assert.Same(blue, clicked);
                 Assert.Equal(new Point(10, 10), clickedAt);
+
+                root.Visible = false;
+                using (Bitmap shot = Ui.Snapshot(host))
+                    Ui.AssertColor(Color.White, shot.GetPixel(30, 30));
             }
         }
     }
@@ -126,6 +130,15 @@ namespace LayeredSkin.Tests
             Assert.Equal(Keys.B, Assert.Single(keys));
             Assert.Equal("xy", typed);
             Assert.Equal(1, focusChanges);
+
+            int leaves = 0;
+            inner.MouseLeave += (s, e) => leaves++;
+            outer.Controls.Remove(inner);
+            host.Key(Keys.C);
+            host.LeaveHost();
+            Assert.False(inner.Focused);
+            Assert.Equal(Keys.B, Assert.Single(keys));
+            Assert.Equal(0, leaves);
         }
 
         [Fact]

@@ -22,8 +22,10 @@ namespace LayeredSkin.Tests
         {
             DuiButton button = new DuiButton { Bounds = new Rectangle(10, 10, 100, 40), BaseColor = Color.Blue, Text = "OK" };
             DuiButton pictured = new DuiButton { Bounds = new Rectangle(150, 10, 40, 40), AdaptImage = false, NormalImage = Raise.Filled(4, 4, Color.Red), PressedImage = Raise.Filled(4, 4, Color.Lime) };
+            DuiButton plain = new DuiButton { Bounds = new Rectangle(10, 60, 100, 40) };
             root.Controls.Add(button);
             root.Controls.Add(pictured);
+            root.Controls.Add(plain);
             using (Ui.Show(host))
             {
                 host.MoveTo(20, 30);
@@ -41,7 +43,11 @@ namespace LayeredSkin.Tests
                 {
                     Ui.AssertColor(Color.Blue, shot.GetPixel(20, 45));
                     Ui.AssertColor(Color.Red, shot.GetPixel(170, 30));
+                    Ui.AssertColor(Color.White, shot.GetPixel(20, 85));
                 }
+                host.MoveTo(20, 85);
+                using (Bitmap shot = Ui.Snapshot(host))
+                    Assert.True(shot.GetPixel(20, 85).GetBrightness() < 0.95f, "the default white button shows no hover");
             }
         }
 
@@ -75,7 +81,23 @@ namespace LayeredSkin.Tests
                 Assert.Equal(1, combo.SelectedIndex);
                 Assert.Equal(1, changes);
                 Assert.False(combo.ToolStripDropDown.Visible);
+                int ink = InkInCombo();
+                combo.Text = "";
+                Assert.Equal(InkInCombo(), ink);
+
+                host.ClickAt(20, 20);
+                Ui.Pump();
+                Assert.True(combo.ToolStripDropDown.Visible);
             }
+            Assert.True(combo.InnerListBox.IsDisposed);
+        }
+
+        /// <summary>The dark pixels of the text drawn in the combo.</summary>
+        private int InkInCombo()
+        {
+            using (Bitmap shot = Ui.Snapshot(host))
+            using (Bitmap combo = shot.Clone(new Rectangle(10, 10, 150, 24), shot.PixelFormat))
+                return Ui.Count(combo, c => c.GetBrightness() < 0.5f);
         }
 
         [Fact]
@@ -86,7 +108,10 @@ namespace LayeredSkin.Tests
             combo.SelectedIndexChanged += (s, e) => changes++;
             using (Ui.Show(host))
             {
+                int invalidated = 0;
+                host.Invalidated += (s, e) => invalidated++;
                 combo.SelectedIndex = 2;
+                Assert.True(invalidated > 0);
                 Assert.Equal(2, combo.InnerListBox.SelectedIndex);
                 Assert.Equal(1, changes);
                 using (Bitmap shot = Ui.Snapshot(host))

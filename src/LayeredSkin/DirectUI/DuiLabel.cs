@@ -8,17 +8,22 @@ namespace LayeredSkin.DirectUI
     /// </summary>
     public class DuiLabel : DuiBaseControl
     {
-        /// <summary>
-        /// 以 Font 与 ForeColor 在元素中央绘制文本
-        /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            DrawText(e.Graphics);
+        }
+
+        /// <summary>
+        /// 以 Font 与 ForeColor 在元素中央绘制文本
+        /// </summary>
+        protected virtual void DrawText(Graphics g)
+        {
             if (string.IsNullOrEmpty(Text))
                 return;
             using (SolidBrush brush = new SolidBrush(ForeColor))
             using (StringFormat format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
-                e.Graphics.DrawString(Text, Font, brush, ClientRectangle, format);
+                g.DrawString(Text, Font, brush, ClientRectangle, format);
         }
     }
 }

@@ -589,7 +589,8 @@ namespace LayeredSkin.DirectUI
 
         private void OnHostPaint(object sender, PaintEventArgs e)
         {
-            PaintControl(e.Graphics, e.ClipRectangle);
+            if (Visible)
+                PaintControl(e.Graphics, e.ClipRectangle);
         }
 
         private void OnHostMouseMove(object sender, MouseEventArgs e)
@@ -685,6 +686,17 @@ namespace LayeredSkin.DirectUI
             return this;
         }
 
+        /// <summary>
+        /// control 是否为 ancestor 或其子孙
+        /// </summary>
+        private static bool IsWithin(DuiBaseControl control, DuiBaseControl ancestor)
+        {
+            for (DuiBaseControl c = control; c != null; c = c.Parent as DuiBaseControl)
+                if (c == ancestor)
+                    return true;
+            return false;
+        }
+
         private DuiBaseControl Root
         {
             get { return Parent is DuiBaseControl ? ((DuiBaseControl)Parent).Root : this; }
@@ -734,6 +746,7 @@ namespace LayeredSkin.DirectUI
             host.KeyDown += OnHostKeyDown;
             host.KeyPress += OnHostKeyPress;
             host.KeyUp += OnHostKeyUp;
+            host.Disposed += (s, e) => Dispose();
         }
 
         public virtual void Invalidate()
@@ -914,6 +927,16 @@ namespace LayeredSkin.DirectUI
         internal virtual void OnControlRemoved(DuiControlEventArgs e)
         {
             if (controlRemoved != null) controlRemoved(e.Control, e);
+            DuiBaseControl root = Root;
+            if (IsWithin(root.hoverControl, e.Control))
+                root.hoverControl = null;
+            if (IsWithin(root.downControl, e.Control))
+                root.downControl = null;
+            if (IsWithin(root.focusedControl, e.Control))
+            {
+                root.focusedControl.Focused = false;
+                root.focusedControl = null;
+            }
             Invalidate(e.Control.Bounds);
         }
 

@@ -95,8 +95,12 @@ namespace LayeredSkin.DirectUI
             }
             this.UpdatePath();
             g.SmoothingMode = SmoothingMode.AntiAlias;
-            Color color = this.ControlState == ControlStates.Pressed ? ControlPaint.Dark(this.BaseColor, 0.1f)
-                : this.ControlState == ControlStates.Hover ? ControlPaint.Light(this.BaseColor) : this.BaseColor;
+            Color pressed = ControlPaint.Dark(this.BaseColor, 0.1f);
+            Color hover = ControlPaint.Light(this.BaseColor);
+            if (hover.ToArgb() == this.BaseColor.ToArgb())
+                hover = ControlPaint.Light(pressed); // 白色等已最亮的底色悬停时变暗
+            Color color = this.ControlState == ControlStates.Pressed ? pressed
+                : this.ControlState == ControlStates.Hover ? hover : this.BaseColor;
             using (SolidBrush brush = new SolidBrush(color))
                 g.FillPath(brush, this.path);
             if (!this.IsPureColor)

@@ -50,6 +50,7 @@ namespace LayeredSkin.DirectUI
                 this.selectedIndex = value;
                 this.innerLstBox.SelectedIndex = value;
                 this.OnSelectedIndexChanged(EventArgs.Empty);
+                this.Invalidate();
             }
         }
 
@@ -154,7 +155,7 @@ namespace LayeredSkin.DirectUI
         {
             if (((this.dropDown != null) && this.IsDropDown) && this.dropDown.Visible)
             {
-                this.dropDown.Visible = false;
+                this.dropDown.Close(ToolStripDropDownCloseReason.CloseCalled);
                 this.isDropDown = false;
             }
         }
@@ -180,6 +181,28 @@ namespace LayeredSkin.DirectUI
             }
         }
 
+        /// <summary>
+        /// 自动绘制被选中项目时不再绘制文本
+        /// </summary>
+        protected override void DrawText(Graphics g)
+        {
+            int index = this.innerLstBox.SelectedIndex;
+            if (!this.autoDrawSelecedItem || (index < 0) || (index >= this.innerLstBox.Items.Count))
+            {
+                base.DrawText(g);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                this.dropDown.Dispose();
+                this.innerLstBox.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void HandleItemClick(object sender, ItemClickEventArgs e)
         {
             try
@@ -187,7 +210,7 @@ namespace LayeredSkin.DirectUI
                 base.Text = this.innerLstBox.Items[this.innerLstBox.SelectedIndex].Text;
                 this.selectedIndex = this.innerLstBox.SelectedIndex;
                 this.OnSelectedIndexChanged(EventArgs.Empty);
-                this.dropDown.Visible = false;
+                this.CloseDropDown();
             }
             catch (Exception)
             {
