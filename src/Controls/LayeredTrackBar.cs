@@ -300,7 +300,7 @@ namespace LayeredSkin.Controls
 
             if (rectangle.Contains(e.Location))
             {
-                if (this.PointState != ControlStates.Hover)
+                if (this.PointState == ControlStates.Normal)
                 {
                     this.PointState = ControlStates.Hover;
                     this.UpdateSurface();
@@ -343,6 +343,7 @@ namespace LayeredSkin.Controls
         {
             base.OnMouseDown(e);
             isDown = true;
+            this.PointState = ControlStates.Pressed;
             MouseControl(e);
         }
 
@@ -350,6 +351,7 @@ namespace LayeredSkin.Controls
         {
             base.OnMouseUp(e);
             isDown = false;
+            this.PointState = this.MouseState == ControlStates.Hover ? ControlStates.Hover : ControlStates.Normal;
             MouseControl(e);
         }
 

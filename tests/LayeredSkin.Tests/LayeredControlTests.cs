@@ -68,6 +68,12 @@ namespace LayeredSkin.Tests
                     }
                 Assert.True(halo > 0 && text > 0, "halo " + halo + ", text " + text);
             }
+            foreach (TextRenderingHint hint in new[] { TextRenderingHint.SingleBitPerPixel, TextRenderingHint.AntiAlias })
+                using (Bitmap mask = (Bitmap)HaloText.MakeGlowEffectText("W", font, Color.Black, Color.Red, 0, new Rectangle(0, 0, 40, 40), center, hint))
+                {
+                    int partial = Ui.Count(mask, c => c.A > 0 && c.A < 255);
+                    Assert.True(hint == TextRenderingHint.AntiAlias ? partial > 0 : partial == 0, hint + ": " + partial + " partly covered pixels");
+                }
         }
     }
 
@@ -107,6 +113,11 @@ namespace LayeredSkin.Tests
                 Drag(bar, new Point(5, 10), new Point(55, 10));
                 Assert.Equal(0.5, bar.Value, 2);
                 Assert.True(changes > 0);
+                int invalidated = 0;
+                bar.Invalidated += (s, e) => invalidated++;
+                bar.Value = 0.4;
+                Assert.True(invalidated > 0);
+                bar.Value = 0.5;
                 using (Bitmap shot = Ui.Snapshot(bar))
                 {
                     Ui.AssertColor(Color.Red, shot.GetPixel(30, 10));
@@ -136,6 +147,24 @@ namespace LayeredSkin.Tests
                 Assert.Equal(0, bar.Value);
                 using (Bitmap shot = Ui.Snapshot(bar))
                     Ui.AssertColor(Color.Gray, shot.GetPixel(10, 20));
+            }
+        }
+
+        [Fact]
+        public void ThePressedPointerIsDrawnWhileTheButtonIsHeld()
+        {
+            LayeredTrackBar bar = new LayeredTrackBar { Size = new Size(110, 20), LineWidth = 10, PointImage = Raise.Filled(8, 8, Color.Blue), PointImageHover = Raise.Filled(8, 8, Color.Yellow), PointImagePressed = Raise.Filled(8, 8, Color.Magenta) };
+            using (Ui.Show(bar))
+            {
+                Cursor.Position = bar.PointToScreen(new Point(55, 10));
+                Raise.On(bar, "OnMouseEnter", EventArgs.Empty);
+                Raise.On(bar, "OnMouseDown", Raise.Mouse(55, 10));
+                Raise.On(bar, "OnMouseMove", Raise.Mouse(55, 10));
+                using (Bitmap shot = Ui.Snapshot(bar))
+                    Ui.AssertColor(Color.Magenta, shot.GetPixel(55, 10));
+                Raise.On(bar, "OnMouseUp", Raise.Mouse(55, 10));
+                using (Bitmap shot = Ui.Snapshot(bar))
+                    Ui.AssertColor(Color.Yellow, shot.GetPixel(55, 10));
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using LayeredSkin.Controls;
@@ -107,11 +108,33 @@ namespace LayeredSkin.Tests
         {
             LayeredPictureBox box = new LayeredPictureBox { SizeMode = PictureBoxSizeMode.StretchImage };
             Assert.NotNull(box.DefaultImage);
-            box.DefaultImage = Raise.Filled(4, 4, Color.Blue);
             using (Ui.Show(box))
-            using (Bitmap shot = Ui.Snapshot(box))
-                Ui.AssertColor(Color.Blue, shot.GetPixel(100, 50));
+            {
+                int invalidated = 0;
+                box.Invalidated += (s, e) => invalidated++;
+                box.DefaultImage = Raise.Filled(4, 4, Color.Blue);
+                Assert.True(invalidated > 0);
+                using (Bitmap shot = Ui.Snapshot(box))
+                    Ui.AssertColor(Color.Blue, shot.GetPixel(100, 50));
+            }
             Assert.Same(box.DefaultImage, box.ResultImage);
+        }
+
+        [Fact]
+        public void WithTheConverterDisabledImagesAreShownUnconverted()
+        {
+            LayeredPictureBox box = new LayeredPictureBox { SizeMode = PictureBoxSizeMode.StretchImage };
+            box.DefaultImageConverter.Enabled = false;
+            box.Image = Raise.Filled(4, 4, Color.Red);
+            using (Ui.Show(box))
+            {
+                using (Bitmap shot = Ui.Snapshot(box))
+                    Ui.AssertColor(Color.Red, shot.GetPixel(100, 50));
+                box.Images = new Image[] { Raise.Filled(4, 4, Color.Lime) };
+                using (Bitmap shot = Ui.Snapshot(box))
+                    Ui.AssertColor(Color.Lime, shot.GetPixel(100, 50));
+            }
+            Assert.Single(box.ResultImages);
         }
 
         [Fact]
@@ -136,9 +159,12 @@ namespace LayeredSkin.Tests
         }
 
         [Fact]
-        public void AGifAdvancesItsFramesOnPlayAndStopsOnStop()
+        public void AGifAdvancesItsConvertedFramesOnPlayAndStopsOnStop()
         {
-            LayeredPictureBox box = new LayeredPictureBox { SizeMode = PictureBoxSizeMode.StretchImage, Interval = 20, Image = Gif(3) };
+            LayeredPictureBox box = new LayeredPictureBox { SizeMode = PictureBoxSizeMode.StretchImage, Interval = 20 };
+            // red and blue swapped
+            box.DefaultImageConverter.Matrix = new ColorMatrix(new[] { new float[] { 0, 0, 1, 0, 0 }, new float[] { 0, 1, 0, 0, 0 }, new float[] { 1, 0, 0, 0, 0 }, new float[] { 0, 0, 0, 1, 0 }, new float[] { 0, 0, 0, 0, 1 } });
+            box.Image = Gif(3);
             var frames = new List<int>();
             var colours = new List<Color>();
             Record(box, frames, colours);
@@ -152,9 +178,9 @@ namespace LayeredSkin.Tests
                 Assert.Equal(seen, frames.Count);
             }
             Assert.Equal(new[] { 0, 1, 2, 0 }, frames.GetRange(0, 4).ToArray());
-            Ui.AssertColor(Color.Red, colours[0]);
+            Ui.AssertColor(Color.Blue, colours[0]);
             Ui.AssertColor(Color.Lime, colours[1]);
-            Ui.AssertColor(Color.Blue, colours[2]);
+            Ui.AssertColor(Color.Red, colours[2]);
         }
     }
 }

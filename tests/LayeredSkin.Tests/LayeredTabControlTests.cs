@@ -79,6 +79,41 @@ namespace LayeredSkin.Tests
         }
 
         [Fact]
+        public void TheTabTextIsDrawnAsTextAlignSays()
+        {
+            LayeredTabControl tabs = Tabs();
+            tabs.TabPages.RemoveAt(1);
+            using (Ui.Show(tabs))
+            {
+                PointF initial = TextCentre(tabs);
+                tabs.TextAlign = ContentAlignment.TopLeft;
+                PointF topLeft = TextCentre(tabs);
+                tabs.TextAlign = ContentAlignment.BottomLeft;
+                PointF bottomLeft = TextCentre(tabs);
+                tabs.TextAlign = ContentAlignment.MiddleCenter;
+                Assert.Equal(TextCentre(tabs), initial);
+                Assert.True(topLeft.X < initial.X - 10, "TopLeft " + topLeft + ", MiddleCenter " + initial);
+                Assert.True(bottomLeft.Y > topLeft.Y + 2, "BottomLeft " + bottomLeft + ", TopLeft " + topLeft);
+            }
+        }
+
+        /// <summary>The mean position of the white text pixels in the tab strip.</summary>
+        private static PointF TextCentre(Control tabs)
+        {
+            float x = 0, y = 0, count = 0;
+            using (Bitmap shot = Ui.Snapshot(tabs))
+                for (int i = 0; i < tabs.Width; i++)
+                    for (int j = 0; j < 20; j++)
+                        if (shot.GetPixel(i, j).GetBrightness() > 0.95f)
+                        {
+                            x += i;
+                            y += j;
+                            count++;
+                        }
+            return new PointF(x / count, y / count);
+        }
+
+        [Fact]
         public void TheTabControlCanBeAddedToAFormBeforeOrAfterItsPages()
         {
             using (Form form = new Form { Font = new Font(FontFamily.GenericSerif, 11) })

@@ -34,6 +34,7 @@ namespace LayeredSkin.Controls
 
         private Image[] mResultImages = new Image[] { };
         private readonly ColorMatrixConverter mConverter = new ColorMatrixConverter();
+        private Image mDefaultImage;
 
         #endregion
 
@@ -207,7 +208,11 @@ namespace LayeredSkin.Controls
         /// 没有图片时显示的默认图片
         /// </summary>
         [Description("没有图片时显示的默认图片")]
-        public Image DefaultImage { get; set; }
+        public Image DefaultImage
+        {
+            get { return this.mDefaultImage; }
+            set { this.mDefaultImage = value; Invalidate(); }
+        }
 
         /// <summary>
         /// 当前要绘制的图片（当前图片或帧，否则为默认图片）
@@ -253,13 +258,11 @@ namespace LayeredSkin.Controls
         }
 
         /// <summary>
-        /// 图片改变后在转换器启用时更新 ResultImage 与 ResultImages，并释放之前的转换结果
+        /// 图片改变后更新 ResultImage 与 ResultImages（转换器未启用时为原图），并释放之前的转换结果
         /// </summary>
         private void RaiseImagePropertyChanged(ColorMatrixConverter previous)
         {
-            if (!this.mConverter.Enabled)
-                return;
-            this.mResultImages = Array.ConvertAll(this.mImages, this.mConverter.Convert);
+            this.mResultImages = this.mConverter.Enabled ? Array.ConvertAll(this.mImages, this.mConverter.Convert) : (Image[])this.mImages.Clone();
             previous.Dispose();
         }
 
@@ -379,6 +382,7 @@ namespace LayeredSkin.Controls
             if (img != null)
             {
                 img.SelectActiveFrame(FrameDimension.Time, this.mCurrentFrame);
+                RaiseImagePropertyChanged(CreateColorMatrixConverter(img));
 
                 Invalidate();
 

@@ -52,6 +52,18 @@ namespace LayeredSkin
                 return StringAlignment.Far;
             return StringAlignment.Center;
         }
+
+        /// <summary>
+        /// 对齐方式的垂直部分
+        /// </summary>
+        public static StringAlignment ToLineAlignment(this ContentAlignment alignment)
+        {
+            if ((alignment & (ContentAlignment.TopLeft | ContentAlignment.TopCenter | ContentAlignment.TopRight)) != 0)
+                return StringAlignment.Near;
+            if ((alignment & (ContentAlignment.BottomLeft | ContentAlignment.BottomCenter | ContentAlignment.BottomRight)) != 0)
+                return StringAlignment.Far;
+            return StringAlignment.Center;
+        }
     }
 }
 

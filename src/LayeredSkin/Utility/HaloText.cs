@@ -23,7 +23,8 @@ namespace LayeredSkin.Utility
             using (Graphics g = Graphics.FromImage(bitmap))
             using (GraphicsPath path = new GraphicsPath())
             {
-                g.SmoothingMode = SmoothingMode.AntiAlias;
+                g.SmoothingMode = hint == TextRenderingHint.SingleBitPerPixel || hint == TextRenderingHint.SingleBitPerPixelGridFit
+                    ? SmoothingMode.None : SmoothingMode.AntiAlias;
                 g.TextRenderingHint = hint;
                 path.AddString(text, font.FontFamily, (int)font.Style, g.DpiY * font.SizeInPoints / 72, new Rectangle(Point.Empty, rect.Size), format);
                 for (int i = haloSize; i > 0; i--)
