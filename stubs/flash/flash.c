@@ -2,8 +2,9 @@
  * Stand-in for flash.dll (the Flash Player ActiveX host that LayeredFlashBox drives), built as libflash.so.
  * The Flash Player cannot be had here and is not rebuilt: this keeps each window's state (movie, playing,
  * current frame, properties, variables, zoom), reads the frame count of an uncompressed SWF, moves the ready
- * state to complete when a movie is put and reports it through the registered listener. It draws no movie.
- * Strings are UTF-16, as the library passes them. Only the entry points the library calls are here.
+ * state to complete when a movie is put and reports it through the registered listener. Anything else (a
+ * compressed SWF, another file, an empty stream, a missing file) stays at loading with no frames. It draws no
+ * movie. Strings are UTF-16, as the library passes them. Only the entry points the library calls are here.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -36,10 +37,10 @@ typedef struct {
 } Window;
 
 typedef struct { int refs, hwnd, layer; unsigned char *data; size_t size, capacity; } Stream;
+typedef struct { unsigned int code; ResourceHandler handler; intptr_t param; } Registration;
 
 static Window windows[MAX_WINDOWS];
-static ResourceHandler resourceHandler;
-static intptr_t resourceParam;
+static Registration registrations[MAX_WINDOWS];
 static const wchar className[] = { 'F', 'l', 'a', 's', 'h', 'S', 't', 'u', 'b', 0 };
 static int loadedCodes;
 
@@ -60,11 +61,21 @@ static int weq(const wchar *a, const wchar *b)
     return n == wlen(b) && (n == 0 || memcmp(a, b, n * sizeof(wchar)) == 0);
 }
 
+/* UTF-16 to UTF-8, for fopen and number parsing. */
 static void narrow(const wchar *s, char *out, size_t size)
 {
-    size_t i = 0;
-    for (; s && s[i] && i + 1 < size; i++) out[i] = s[i] < 0x80 ? (char)s[i] : '?';
-    out[i] = 0;
+    size_t n = 0;
+    for (size_t i = 0; s && s[i]; i++) {
+        uint32_t c = s[i];
+        if (c >= 0xD800 && c < 0xDC00 && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
+            c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
+        int extra = c < 0x80 ? 0 : c < 0x800 ? 1 : c < 0x10000 ? 2 : 3;
+        if (n + extra + 2 > size) break;
+        static const unsigned char lead[] = { 0, 0xC0, 0xE0, 0xF0 };
+        out[n++] = (char)(lead[extra] | (c >> (6 * extra)));
+        for (int k = extra - 1; k >= 0; k--) out[n++] = (char)(0x80 | ((c >> (6 * k)) & 0x3F));
+    }
+    out[n] = 0;
 }
 
 static void setString(wchar **field, const wchar *value) { free(*field); *field = wdup(value); }
@@ -106,22 +117,24 @@ static void notify(Window *w, unsigned int code, int value)
     w->listener((void *)(intptr_t)w->hwnd, (void *)w->listenerParam, &n);
 }
 
-/* The frame count of an uncompressed SWF ("FWS"): it follows the stage rectangle and the frame rate. */
+/* The frame count of an uncompressed SWF ("FWS"): it follows the stage rectangle and the frame rate; -1 for anything else. */
 static int swfFrames(const unsigned char *data, size_t size)
 {
-    if (size < 9 || memcmp(data, "FWS", 3) != 0) return 0;
+    if (size < 9 || memcmp(data, "FWS", 3) != 0) return -1;
     int bits = data[8] >> 3;
     size_t offset = 8 + (5 + 4 * bits + 7) / 8 + 2;
-    return offset + 2 <= size ? data[offset] | data[offset + 1] << 8 : 0;
+    return offset + 2 <= size ? data[offset] | data[offset + 1] << 8 : -1;
 }
 
-static void loaded(Window *w, const unsigned char *data, size_t size, int readable)
+/* Only a movie that can be read completes; anything else stays at loading with no frames. */
+static void loaded(Window *w, const unsigned char *data, size_t size)
 {
+    int frames = swfFrames(data, size);
     w->readyState = 0;
     w->frame = 0;
+    w->totalFrames = frames < 0 ? 0 : frames;
     notify(w, READYSTATECHANGE, 0);
-    if (!readable) return;
-    w->totalFrames = swfFrames(data, size);
+    if (frames < 0) return;
     notify(w, PROGRESS, 100);
     w->readyState = 4;
     notify(w, READYSTATECHANGE, 4);
@@ -137,7 +150,7 @@ static void loadPath(Window *w, const wchar *url)
     size_t size = f ? fread(header, 1, sizeof header, f) : 0;
     if (f) fclose(f);
     w->fromStream = 0;
-    loaded(w, header, size, f != NULL);
+    loaded(w, header, size);
 }
 
 static int isRoot(const wchar *target) { return wlen(target) == 0 || (wlen(target) == 1 && target[0] == '/'); }
@@ -192,7 +205,12 @@ static double targetNumber(Window *w, const wchar *target, const char *what, int
 /* Code loading. */
 unsigned int FPC_LoadRegisteredOCX(void) { return ++loadedCodes; }
 unsigned int FPC_LoadOCXCodeFromMemory(void *code, unsigned int size) { return code && size ? ++loadedCodes : 0; }
-int FPC_UnloadCode(unsigned int code) { return code ? 1 : 0; }
+int FPC_UnloadCode(unsigned int code)
+{
+    for (int i = 0; i < MAX_WINDOWS; i++)
+        if (registrations[i].code == code) memset(&registrations[i], 0, sizeof(Registration));
+    return code ? 1 : 0;
+}
 const wchar *FPC_GetClassNameW(unsigned int code) { return code ? className : NULL; }
 
 int FPCSetEventListener(int hwnd, Listener listener, int param)
@@ -203,11 +221,27 @@ int FPCSetEventListener(int hwnd, Listener listener, int param)
     return OK;
 }
 
+/* Each registration is kept on its own; LayeredFlashBox gives its own window as param. */
 int FPC_AddOnLoadExternalResourceHandlerW(unsigned int code, ResourceHandler handler, int param)
 {
-    resourceHandler = handler;
-    resourceParam = param;
+    Registration *free_slot = NULL;
+    for (int i = 0; i < MAX_WINDOWS; i++) {
+        Registration *r = &registrations[i];
+        if (r->code == code && r->param == param) free_slot = r;
+        else if (!r->code && !free_slot) free_slot = r;
+    }
+    if (!code || !free_slot) return 0;
+    Registration r = { code, handler, param };
+    *free_slot = r;
     return 1;
+}
+
+/* The handler registered for a window. */
+static Registration *registration(int hwnd)
+{
+    for (int i = 0; i < MAX_WINDOWS; i++)
+        if (registrations[i].code && registrations[i].handler && registrations[i].param == hwnd) return &registrations[i];
+    return NULL;
 }
 
 int FPC_GetAxHWND(int hwnd) { return hwnd; }
@@ -398,7 +432,7 @@ int FPC_IStream_Release(Stream *s)
     if (s->hwnd && s->layer == 0) {
         Window *w = window(s->hwnd);
         setString(&w->movie, NULL);
-        loaded(w, s->data, s->size, 1);
+        loaded(w, s->data, s->size);
         w->fromStream = 1;
     }
     free(s->data);
@@ -410,12 +444,13 @@ int FPC_IStream_Release(Stream *s)
 int FPC_LoadMovie(int hwnd, int layer, const wchar *url)
 {
     Window *w = window(hwnd);
+    Registration *r = registration(hwnd);
     int relative = 1;
     for (size_t i = 0; i < wlen(url); i++) if (url[i] == ':' || url[i] == '/') relative = 0;
-    if (w->fromStream && relative && resourceHandler) {
+    if (w->fromStream && relative && r) {
         Stream *s = newStream(0, layer);
-        int handled = resourceHandler(url, s, (void *)(intptr_t)hwnd, (void *)resourceParam) == 0;
-        if (handled && layer == 0) loaded(w, s->data, s->size, 1);
+        int handled = r->handler(url, s, (void *)(intptr_t)hwnd, (void *)r->param) == 0;
+        if (handled && layer == 0) loaded(w, s->data, s->size);
         FPC_IStream_Release(s);
         return handled ? OK : FAIL;
     }

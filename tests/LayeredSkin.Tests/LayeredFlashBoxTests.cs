@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using LayeredSkin.Controls;
 using Xunit;
 
@@ -116,6 +117,57 @@ namespace LayeredSkin.Tests
                 box.FlashMethod_LoadMovie(0, "next.swf");
                 Assert.Equal("next.swf", asked);
                 Assert.Equal(7, box.FlashProperty_TotalFrames);
+            }
+        }
+
+        [Fact]
+        public void EachBoxAsksItsOwnHandlerForItsRelativeMovies()
+        {
+            LayeredFlashBox a = new LayeredFlashBox(), b = new LayeredFlashBox { Left = 300 };
+            var asked = new List<object>();
+            foreach (LayeredFlashBox box in new[] { a, b })
+                box.OnLoadExternalResourceByRelativePath += (object s, string path, Stream stream, ref bool handled) =>
+                {
+                    asked.Add(s);
+                    stream.Write(Swf(7), 0, Swf(7).Length);
+                    handled = true;
+                };
+            using (Form form = Ui.Show(a, 600, 300))
+            {
+                form.Controls.Add(b);
+                Ui.Pump();
+                a.PutMovieFromStream(new MemoryStream(Swf(9)));
+                b.PutMovieFromStream(new MemoryStream(Swf(9)));
+                a.FlashMethod_LoadMovie(0, "next.swf");
+                Assert.Equal(new object[] { a }, asked);
+                Assert.Equal(7, a.FlashProperty_TotalFrames);
+                Assert.Equal(9, b.FlashProperty_TotalFrames);
+                b.Dispose();
+                a.FlashMethod_LoadMovie(0, "next.swf");
+                Assert.Equal(new object[] { a, a }, asked);
+            }
+        }
+
+        [Fact]
+        public void AMovieThatCannotBeReadHasNoFramesAndStaysLoading()
+        {
+            string compressed = Path.Combine(Path.GetTempPath(), "layeredskin-compressed.swf");
+            byte[] cws = Swf(5);
+            cws[0] = (byte)'C';
+            File.WriteAllBytes(compressed, cws);
+            LayeredFlashBox box = new LayeredFlashBox { FlashProperty_Movie = SwfFile(12) };
+            using (Ui.Show(box))
+            {
+                Assert.Equal(12, box.FlashProperty_TotalFrames);
+                var progress = new List<int>();
+                box.OnProgress += (s, percent) => progress.Add(percent);
+                foreach (string movie in new[] { compressed + ".missing", compressed })
+                {
+                    box.FlashProperty_Movie = movie;
+                    Assert.Equal(0, box.FlashProperty_TotalFrames);
+                    Assert.Equal(0, box.FlashProperty_ReadyState);
+                }
+                Assert.Empty(progress);
             }
         }
     }
