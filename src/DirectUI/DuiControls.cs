@@ -95,6 +95,8 @@ namespace LayeredSkin.DirectUI
 
         private List<int> _lines;
         // 行数列表
+        private int _caretLineEnd = -1;
+        // 插入符在自动换行的行尾时的索引（与下一行行首相同），否则为 -1
         private int _verticalSpace;
         // 纵向间隔
         private System.Drawing.Text.TextRenderingHint _textRenderMode;
@@ -494,6 +496,8 @@ namespace LayeredSkin.DirectUI
             get
             {
                 Rectangle rect = GetDrawRect();
+                if (_caretLineEnd == _caretIndex && _caretIndex > 0)
+                    return new Point(Controls[_caretIndex - 1].Left + Controls[_caretIndex - 1].Width, Controls[_caretIndex - 1].Top);
                 if (_caretIndex < Controls.Count)
                     return Controls[_caretIndex].Location;
                 if (Controls.Count == 0)
@@ -521,6 +525,7 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         private void MoveCaret(int index, bool select)
         {
+            _caretLineEnd = -1;
             int anchor = _selectionLength == 0 ? _caretIndex : _caretIndex == _selectionStart ? _selectionStart + _selectionLength : _selectionStart;
             index = Math.Max(0, Math.Min(Controls.Count, index));
             if (!select)
@@ -686,7 +691,7 @@ namespace LayeredSkin.DirectUI
         /// </summary>
         public void Cut()
         {
-            if (_readOnly)
+            if (_readOnly || _selectionLength == 0)
                 return;
             Copy();
             AddWord('\0', Keys.Delete);
@@ -859,7 +864,7 @@ namespace LayeredSkin.DirectUI
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            int line = LineOf(_caretIndex);
+            int line = LineOf(_caretIndex - (_caretLineEnd == _caretIndex ? 1 : 0));
             switch (e.KeyCode)
             {
                 case Keys.Left:
@@ -876,6 +881,7 @@ namespace LayeredSkin.DirectUI
                     break;
                 case Keys.End:
                     MoveCaret(line + 1 < _lines.Count ? _lines[line + 1] - (Chars(_lines[line + 1] - 1, 1)[0] == '\n' ? 1 : 0) : Controls.Count, e.Shift);
+                    _caretLineEnd = line + 1 < _lines.Count ? _lines[line + 1] : -1;
                     break;
                 case Keys.Back:
                 case Keys.Delete:

@@ -24,6 +24,7 @@ namespace LayeredSkin.Tests
             root.Controls.Add(red);
             root.Controls.Add(blue);
             root.Controls.Add(gradient);
+            root.Controls.Add(new DuiBaseControl { Bounds = new Rectangle(90, 65, 60, 30), BorderRender = new FilletBorderRender(20, 2, Color.Lime), ShowBorder = true });
             DuiBaseControl clicked = null;
             Point clickedAt = Point.Empty;
             blue.MouseClick += (s, e) => { clicked = (DuiBaseControl)s; clickedAt = e.Location; };
@@ -37,6 +38,8 @@ namespace LayeredSkin.Tests
                     Ui.AssertColor(Color.Black, shot.GetPixel(175, 12), 40);
                     Ui.AssertColor(Color.Yellow, shot.GetPixel(175, 86), 40);
                     Ui.AssertColor(Color.Lime, shot.GetPixel(160, 50), 60);
+                    Ui.AssertColor(Color.Lime, shot.GetPixel(120, 65), 60);
+                    Ui.AssertColor(Color.White, shot.GetPixel(148, 66));
                 }
                 host.ClickAt(110, 20);
                 Assert.Same(blue, clicked);
@@ -172,6 +175,8 @@ namespace LayeredSkin.Tests
             Assert.Equal(new[] { "added inner", "removed inner" }, seen);
             Assert.Equal(new[] { inner }, outer.FindControl("inner"));
             Assert.Same(host, inner.HostControl);
+            outer.Controls = outer.Controls;
+            Assert.Equal(new[] { inner }, outer.Controls);
         }
     }
 }

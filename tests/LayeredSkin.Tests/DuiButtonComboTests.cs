@@ -104,10 +104,13 @@ namespace LayeredSkin.Tests
         public void SelectedIndexSetByCodeSelectsTheListItemAndIsDrawnInTheCombo()
         {
             DuiComboBox combo = Combo();
+            combo.BaseColor = Color.Blue;
             int changes = 0;
             combo.SelectedIndexChanged += (s, e) => changes++;
             using (Ui.Show(host))
             {
+                using (Bitmap shot = Ui.Snapshot(host))
+                    Ui.AssertColor(Color.Blue, shot.GetPixel(100, 22));
                 int invalidated = 0;
                 host.Invalidated += (s, e) => invalidated++;
                 combo.SelectedIndex = 2;

@@ -81,6 +81,10 @@ namespace LayeredSkin.Tests
             host.Key(Keys.Control | Keys.X);
             Assert.Equal("", box.Text);
             Assert.Equal("copy me copy me", Clipboard.GetText());
+            box.Text = "keep";
+            host.Key(Keys.Home);
+            host.Key(Keys.Control | Keys.X);
+            Assert.Equal("keep", box.Text);
         }
 
         [Fact]

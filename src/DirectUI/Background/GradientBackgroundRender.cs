@@ -40,8 +40,12 @@ namespace LayeredSkin.DirectUI
             Rectangle rect = control.ClientRectangle;
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
-            LinearGradientBrush brush = new LinearGradientBrush(rect, Color.White, Color.White, angle);
-            brush.InterpolationColors = colorBlend;
+            Color[] colors = colorBlend.Colors;
+            if (colors == null || colors.Length == 0)
+                return;
+            LinearGradientBrush brush = new LinearGradientBrush(rect, colors[0], colors[0], angle);
+            if (colors.Length > 1)
+                brush.InterpolationColors = colorBlend;
             g.FillRectangle(brush, control.ClientRectangle);
             brush.Dispose();
         }

@@ -121,16 +121,16 @@ namespace LayeredSkin.DirectUI
         {
             int radius = arcWidth / 2;
             g.AddArc(x0, y0, arcWidth, arcWidth, 180, 90);
-            g.AddLine(x0 + radius, y0, x1, y0);
+            g.AddLine(x0 + radius, y0, x1 - radius, y0);
 
             g.AddArc(x1 - arcWidth, y0, arcWidth, arcWidth, 270, 90);
-            g.AddLine(x1, y0 + radius, x1, y1);
+            g.AddLine(x1, y0 + radius, x1, y1 - radius);
 
             g.AddArc(x1 - arcWidth, y1 - arcWidth, arcWidth, arcWidth, 0, 90);
-            g.AddLine(x1 - radius, y1, x0, y1);
+            g.AddLine(x1 - radius, y1, x0 + radius, y1);
 
             g.AddArc(x0, y1 - arcWidth, arcWidth, arcWidth, 90, 90);
-            g.AddLine(x0, y1 - radius, x0, y0);
+            g.AddLine(x0, y1 - radius, x0, y0 + radius);
         }
         public override GraphicsPath CreateBorder(Rectangle rect)
         {

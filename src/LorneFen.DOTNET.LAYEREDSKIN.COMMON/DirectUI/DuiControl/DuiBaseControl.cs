@@ -271,8 +271,9 @@ namespace LayeredSkin.DirectUI
             get => controls;
             set
             {
+                List<DuiBaseControl> list = value == null ? null : new List<DuiBaseControl>(value);
                 controls.Clear();
-                if (value != null) foreach (DuiBaseControl control in new List<DuiBaseControl>(value)) controls.Add(control);
+                if (list != null) foreach (DuiBaseControl control in list) controls.Add(control);
             }
         }
         [Category("设计")]
@@ -318,7 +319,15 @@ namespace LayeredSkin.DirectUI
         [Browsable(false)]
         public GraphicsPath BorderPath
         {
-            get => (borderPath == null || borderRectangle != ClientRectangle) && borderRender != null ? (borderPath = borderRender.CreateBorder(borderRectangle = ClientRectangle)) : borderPath;
+            get
+            {
+                if ((borderPath == null || borderRectangle != ClientRectangle) && borderRender != null)
+                {
+                    if (borderPath != null) borderPath.Dispose();
+                    borderPath = borderRender.CreateBorder(borderRectangle = ClientRectangle);
+                }
+                return borderPath;
+            }
             set { borderPath = value; }
         }
         [Browsable(false)]
@@ -704,6 +713,7 @@ namespace LayeredSkin.DirectUI
 
         private void OnBorderRenderChanged(object sender, EventArgs e)
         {
+            if (borderPath != null) borderPath.Dispose();
             borderPath = null;
             Invalidate();
         }
@@ -1045,6 +1055,7 @@ namespace LayeredSkin.DirectUI
             if (disposing)
             {
                 DisposeCanvas();
+                if (borderPath != null) borderPath.Dispose();
                 foreach (DuiBaseControl child in new List<DuiBaseControl>(Controls))
                     child.Dispose();
                 Control host = _parent as Control;

@@ -56,7 +56,7 @@ namespace LayeredSkin.DirectUI
 
         private void HandleMouseUp(object sender, MouseEventArgs e)
         {
-            this.ControlState = ControlStates.Normal;
+            this.ControlState = this.IsMouseEnter ? ControlStates.Hover : ControlStates.Normal;
         }
 
         protected override void OnSizeChanged(EventArgs e)
@@ -115,6 +115,15 @@ namespace LayeredSkin.DirectUI
         {
             this.DrawButton(e.Graphics);
             base.OnPaint(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                this.path.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         protected override void OnPrePaint(PaintEventArgs e)

@@ -171,6 +171,7 @@ namespace LayeredSkin.DirectUI
 
         protected override void DrawButton(Graphics g)
         {
+            base.DrawButton(g);
             int index = this.innerLstBox.SelectedIndex;
             if ((this.autoDrawSelecedItem && (index >= 0)) && (index < this.innerLstBox.Items.Count))
             {
