@@ -68,9 +68,9 @@ namespace LayeredSkin.Example
             {
                 Bounds = new Rectangle(10, 240, 300, 220),
                 ItemSize = new Size(80, 24),
-                ItemBackgroundImage = Filled(Color.LightGray),
-                ItemBackgroundImageHover = Filled(Color.Silver),
-                ItemBackgroundImageSelected = Filled(Color.White)
+                ItemBackgroundImage = Filled(Color.SlateGray),
+                ItemBackgroundImageHover = Filled(Color.CadetBlue),
+                ItemBackgroundImageSelected = Filled(Color.SteelBlue)
             };
             tabs.TabPages.Add(new LayeredTabPage { Text = "Page 1" });
             tabs.TabPages.Add(new LayeredTabPage { Text = "Page 2" });

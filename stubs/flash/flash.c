@@ -233,6 +233,14 @@ int FPC_AddOnLoadExternalResourceHandlerW(unsigned int code, ResourceHandler han
     if (!code || !free_slot) return 0;
     Registration r = { code, handler, param };
     *free_slot = r;
+    return (int)(free_slot - registrations) + 1;
+}
+
+/* The cookie is the registration's place, counted from 1. */
+int FPC_RemoveOnLoadExternalResourceHandler(unsigned int code, int cookie)
+{
+    if (!code || cookie < 1 || cookie > MAX_WINDOWS || registrations[cookie - 1].code != code) return 0;
+    memset(&registrations[cookie - 1], 0, sizeof(Registration));
     return 1;
 }
 

@@ -137,6 +137,27 @@ namespace LayeredSkin.Tests
         }
 
         [Fact]
+        public void AListInTheDefaultModeHighlightsTheSelectedAndTheHoveredItem()
+        {
+            LayeredListBox list = new LayeredListBox { Size = new Size(158, 132) };
+            foreach (string text in new[] { "one", "two", "three" })
+                list.Items.Add(new DuiLabel { Text = text, Height = 20 });
+            using (Ui.Show(list))
+            {
+                Raise.On(list, "OnMouseMove", Raise.Mouse(20, 30));
+                Raise.On(list, "OnMouseDown", Raise.Mouse(20, 30));
+                Raise.On(list, "OnMouseUp", Raise.Mouse(20, 30));
+                Raise.On(list, "OnMouseMove", Raise.Mouse(20, 50));
+                using (Bitmap shot = Ui.Snapshot(list))
+                {
+                    Ui.AssertColor(Color.FromArgb(204, 232, 255), shot.GetPixel(140, 30));
+                    Ui.AssertColor(Color.FromArgb(204, 232, 255), shot.GetPixel(140, 50));
+                    Ui.AssertColor(Color.White, shot.GetPixel(140, 10));
+                }
+            }
+        }
+
+        [Fact]
         public void TheDropDownStaysOpenForKeyboardAndFocusChangesButClosesOtherwise()
         {
             DuiComboBox combo = Combo();

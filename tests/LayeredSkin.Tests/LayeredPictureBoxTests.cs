@@ -116,8 +116,12 @@ namespace LayeredSkin.Tests
                 Assert.True(invalidated > 0);
                 using (Bitmap shot = Ui.Snapshot(box))
                     Ui.AssertColor(Color.Blue, shot.GetPixel(100, 50));
+                Assert.Same(box.DefaultImage, box.ResultImage);
+                box.DefaultImage = null;
+                Ui.Snapshot(box).Dispose();
+                box.Images = new Image[] { null };
+                Ui.Snapshot(box).Dispose();
             }
-            Assert.Same(box.DefaultImage, box.ResultImage);
         }
 
         [Fact]
@@ -176,6 +180,10 @@ namespace LayeredSkin.Tests
                 int seen = frames.Count;
                 WaitFor(() => frames.Count > seen);
                 Assert.Equal(seen, frames.Count);
+                box.Image = null;
+                box.Play();
+                Stopwatch watch = Stopwatch.StartNew();
+                WaitFor(() => watch.ElapsedMilliseconds > 100);
             }
             Assert.Equal(new[] { 0, 1, 2, 0 }, frames.GetRange(0, 4).ToArray());
             Ui.AssertColor(Color.Blue, colours[0]);

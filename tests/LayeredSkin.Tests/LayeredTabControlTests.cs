@@ -18,7 +18,7 @@ namespace LayeredSkin.Tests
                 ItemSize = new Size(60, 20),
                 ItemBackgroundImage = Raise.Filled(100, 20, Color.Gray),
                 ItemBackgroundImageHover = Raise.Filled(100, 20, Color.Gray),
-                ItemBackgroundImageSelected = Raise.Filled(100, 20, Color.Gray)
+                ItemBackgroundImageSelected = Raise.Filled(100, 20, Color.Navy)
             };
             tabs.TabPages.Add(new LayeredTabPage { Text = "one" });
             tabs.TabPages.Add(new LayeredTabPage { Text = "two" });
@@ -36,9 +36,28 @@ namespace LayeredSkin.Tests
                 using (Bitmap shot = Ui.Snapshot(tabs))
                 {
                     Ui.AssertColor(Color.WhiteSmoke, shot.GetPixel(95, 3));
-                    Ui.AssertColor(Color.LightBlue, shot.GetPixel(190, 3));
+                    Ui.AssertColor(Color.Gray, shot.GetPixel(5, 3));
+                    Ui.AssertColor(Color.Navy, shot.GetPixel(190, 3));
                 }
                 Assert.Equal(new Rectangle(12, 50, 176, 88), tabs.DisplayRectangle);
+            }
+        }
+
+        [Fact]
+        public void WithOnlyTheNormalImageAndOneColourEachTheTabsShowTheNormalImage()
+        {
+            LayeredTabControl tabs = Tabs();
+            tabs.ItemBackgroundImageHover = tabs.ItemBackgroundImageSelected = null;
+            tabs.NormalBackColors = tabs.HoverBackColors = tabs.SelectedBackColors = new[] { Color.Red };
+            using (Ui.Show(tabs))
+            {
+                Raise.On(tabs, "OnMouseClick", Raise.Mouse(150, 10));
+                tabs.SelectedIndex = 0;
+                using (Bitmap shot = Ui.Snapshot(tabs))
+                {
+                    Ui.AssertColor(Color.Gray, shot.GetPixel(70, 3));
+                    Ui.AssertColor(Color.Gray, shot.GetPixel(190, 3));
+                }
             }
         }
 

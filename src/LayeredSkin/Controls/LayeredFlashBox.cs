@@ -918,7 +918,7 @@ namespace LayeredSkin.Controls {
         protected override void OnHandleCreated(EventArgs e) {
             base.OnHandleCreated(e);
             FlashPlayerNative.SetEventListener(Hwnd, eventsListener, 0);
-            FlashPlayerNative.AddOnLoadExternalResourceHandler(axCode.Code, loadExternalResourceListener, Hwnd);
+            loadExternalResourceCookie = FlashPlayerNative.AddOnLoadExternalResourceHandler(axCode.Code, loadExternalResourceListener, Hwnd);
             isInitialized = true;
             ApplySettings();
             if (!isAttached)
@@ -936,7 +936,10 @@ namespace LayeredSkin.Controls {
                 isAttached = false;
             }
             if (isInitialized)
+            {
                 FlashPlayerNative.SetEventListener(Hwnd, null, 0);
+                FlashPlayerNative.RemoveOnLoadExternalResourceHandler(axCode.Code, loadExternalResourceCookie);
+            }
             isInitialized = false;
             base.OnHandleDestroyed(e);
         }
@@ -1015,6 +1018,7 @@ namespace LayeredSkin.Controls {
 
         private Bitmap frame;
         private LoadExternalResourceHandler loadExternalResourceListener;
+        private int loadExternalResourceCookie;
 
         private int Hwnd {
             get { return Handle.ToInt32(); }

@@ -285,6 +285,11 @@ namespace LayeredSkin.Controls
                         this.mCurrentFrame = 0;
                     }
                 }
+                else
+                {
+                    this.mFrames = 0;
+                    this.mCurrentFrame = 0;
+                }
 
                 this.mImageIsDirty = false;
             }
@@ -365,7 +370,6 @@ namespace LayeredSkin.Controls
                 else
                 {
                     this.mTimer.Stop();
-                    this.mTimer.Dispose();
                 }
 
                 return;
@@ -388,7 +392,7 @@ namespace LayeredSkin.Controls
 
                 if (this.mFrameChanged != null)
                 {
-                    this.mFrameChanged(sender, new PictureBoxFrameChangedEventArgs(img, this.mCurrentFrame));
+                    this.mFrameChanged(this, new PictureBoxFrameChangedEventArgs(img, this.mCurrentFrame));
                 }
             }
         }
@@ -417,6 +421,10 @@ namespace LayeredSkin.Controls
         protected override void OnLayeredPaint(PaintEventArgs e)
         {
             var img = ResultImage;
+            if (img == null)
+            {
+                return;
+            }
             var imageSize = img.Size;
 
             var g = e.Graphics;
@@ -516,6 +524,7 @@ namespace LayeredSkin.Controls
                 finally
                 {
                     this.mTimer.Dispose();
+                    this.mConverter.Dispose();
                     this.mFrameChanged = null;
                 }
             }

@@ -53,6 +53,9 @@ namespace FlashPlayerInterop
         [DllImport(@"flash.dll", EntryPoint = "FPC_AddOnLoadExternalResourceHandlerW", CallingConvention = CallingConvention.StdCall)]
         public static extern Int32 AddOnLoadExternalResourceHandler(UInt32 p0, LayeredSkin.LoadExternalResourceHandler p1, Int32 p2);
 
+        [DllImport(@"flash.dll", EntryPoint = "FPC_RemoveOnLoadExternalResourceHandler", CallingConvention = CallingConvention.StdCall)]
+        public static extern Int32 RemoveOnLoadExternalResourceHandler(UInt32 p0, Int32 p1);
+
         [DllImport(@"flash.dll", EntryPoint = "FPC_PutStandardMenu", CallingConvention = CallingConvention.StdCall)]
         public static extern Int32 PutStandardMenu(Int32 p0, Int32 p1);
 
