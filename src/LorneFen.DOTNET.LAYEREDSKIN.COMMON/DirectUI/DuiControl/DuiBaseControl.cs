@@ -546,7 +546,7 @@ namespace LayeredSkin.DirectUI
             remove { mouseWheel -= value; }
         }
 
-        private void OnHostEvent(object e, EventArgs g)
+        private void OnHostSizeChanged(object sender, EventArgs e)
         {
             Size = HostControl.ClientSize;
         }
@@ -567,33 +567,33 @@ namespace LayeredSkin.DirectUI
             return true;
         }
 
-        private void OnHostMouseWheel(object e, MouseEventArgs g)
+        private void OnHostMouseWheel(object sender, MouseEventArgs e)
         {
-            RaiseMouse(HitTest(g.Location), g, (c, a) => c.OnMouseWheel(a));
+            RaiseMouse(HitTest(e.Location), e, (c, a) => c.OnMouseWheel(a));
         }
 
-        private void OnHostPreviewKeyDown(object e, PreviewKeyDownEventArgs g)
+        private void OnHostPreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             if (focusedControl != null)
-                focusedControl.OnPreviewKeyDown(g);
+                focusedControl.OnPreviewKeyDown(e);
         }
 
-        private void OnHostKeyDown(object e, KeyEventArgs g)
+        private void OnHostKeyDown(object sender, KeyEventArgs e)
         {
             if (focusedControl != null)
-                focusedControl.OnKeyDown(g);
+                focusedControl.OnKeyDown(e);
         }
 
-        private void OnHostKeyPress(object e, KeyPressEventArgs g)
+        private void OnHostKeyPress(object sender, KeyPressEventArgs e)
         {
             if (focusedControl != null)
-                focusedControl.OnKeyPress(g);
+                focusedControl.OnKeyPress(e);
         }
 
-        private void OnHostKeyUp(object e, KeyEventArgs g)
+        private void OnHostKeyUp(object sender, KeyEventArgs e)
         {
             if (focusedControl != null)
-                focusedControl.OnKeyUp(g);
+                focusedControl.OnKeyUp(e);
         }
 
         private void OnHostPaint(object sender, PaintEventArgs e)
@@ -743,7 +743,7 @@ namespace LayeredSkin.DirectUI
         private void InitializeHostEvents()
         {
             Control host = (Control)_parent;
-            host.SizeChanged += OnHostEvent;
+            host.SizeChanged += OnHostSizeChanged;
             host.Paint += OnHostPaint;
             host.MouseMove += OnHostMouseMove;
             host.MouseDown += OnHostMouseDown;
@@ -1061,7 +1061,7 @@ namespace LayeredSkin.DirectUI
                 Control host = _parent as Control;
                 if (host != null)
                 {
-                    host.SizeChanged -= OnHostEvent;
+                    host.SizeChanged -= OnHostSizeChanged;
                     host.Paint -= OnHostPaint;
                     host.MouseMove -= OnHostMouseMove;
                     host.MouseDown -= OnHostMouseDown;
