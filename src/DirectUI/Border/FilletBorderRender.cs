@@ -116,26 +116,26 @@ namespace LayeredSkin.DirectUI
         /// <summary>
         /// 处理圆角。
         /// </summary>
-        /// <param name="g"></param>
-        private void DealArar(GraphicsPath g, int x0, int y0, int x1, int y1, int arcWidth)
+        /// <param name="path"></param>
+        private void AddFilletRectangle(GraphicsPath path, int x0, int y0, int x1, int y1, int arcWidth)
         {
             int radius = arcWidth / 2;
-            g.AddArc(x0, y0, arcWidth, arcWidth, 180, 90);
-            g.AddLine(x0 + radius, y0, x1 - radius, y0);
+            path.AddArc(x0, y0, arcWidth, arcWidth, 180, 90);
+            path.AddLine(x0 + radius, y0, x1 - radius, y0);
 
-            g.AddArc(x1 - arcWidth, y0, arcWidth, arcWidth, 270, 90);
-            g.AddLine(x1, y0 + radius, x1, y1 - radius);
+            path.AddArc(x1 - arcWidth, y0, arcWidth, arcWidth, 270, 90);
+            path.AddLine(x1, y0 + radius, x1, y1 - radius);
 
-            g.AddArc(x1 - arcWidth, y1 - arcWidth, arcWidth, arcWidth, 0, 90);
-            g.AddLine(x1 - radius, y1, x0 + radius, y1);
+            path.AddArc(x1 - arcWidth, y1 - arcWidth, arcWidth, arcWidth, 0, 90);
+            path.AddLine(x1 - radius, y1, x0 + radius, y1);
 
-            g.AddArc(x0, y1 - arcWidth, arcWidth, arcWidth, 90, 90);
-            g.AddLine(x0, y1 - radius, x0, y0 + radius);
+            path.AddArc(x0, y1 - arcWidth, arcWidth, arcWidth, 90, 90);
+            path.AddLine(x0, y1 - radius, x0, y0 + radius);
         }
         public override GraphicsPath CreateBorder(Rectangle rect)
         {
             GraphicsPath path = new GraphicsPath();
-            this.DealArar(path, rect.X, rect.Y, rect.Right - 1, rect.Bottom - 1, this.ArcWidth);
+            this.AddFilletRectangle(path, rect.X, rect.Y, rect.Right - 1, rect.Bottom - 1, this.ArcWidth);
             return path;
         }
     }
