@@ -217,16 +217,16 @@ namespace LayeredSkin.Controls
             Paint(e.Graphics);
         }
 
-        private void Paint(Graphics e)
+        private void Paint(Graphics g)
         {
 
-            e.SmoothingMode = SmoothingMode.AntiAlias;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
             if (this.BackImage != null && this.SurfaceImage != null)
             {
-                e.DrawImage(this.BackImage,new Rectangle(0,0,Width,Height),0,0, 
+                g.DrawImage(this.BackImage,new Rectangle(0,0,Width,Height),0,0, 
                     GetDrawableWidthHeight().Width,
                     GetDrawableWidthHeight().Height,GraphicsUnit.Pixel);
-                e.DrawImage(this.maskBitmap, new Rectangle(0, 0, Width, Height), 0, 0,
+                g.DrawImage(this.maskBitmap, new Rectangle(0, 0, Width, Height), 0, 0,
                     GetDrawableWidthHeight().Width,
                     GetDrawableWidthHeight().Height, GraphicsUnit.Pixel);
             }
@@ -240,16 +240,16 @@ namespace LayeredSkin.Controls
                         int y = this.ControlRectangle.Height / 2;
                         int start = this.ControlRectangle.X + this.lineWidth / 2;
                         int end = this.ControlRectangle.X + this.ControlRectangle.Width - this.lineWidth / 2;
-                        e.DrawLine(backPen, new Point(start, y), new Point(end, y));
-                        e.DrawLine(surfacePen, new Point(start, y), new Point(start + (int)((end - start) * this.Value), y));
+                        g.DrawLine(backPen, new Point(start, y), new Point(end, y));
+                        g.DrawLine(surfacePen, new Point(start, y), new Point(start + (int)((end - start) * this.Value), y));
                     }
                     else
                     {
                         int x = this.ControlRectangle.Width / 2;
                         int start = this.ControlRectangle.Y + this.lineWidth / 2;
                         int end = this.ControlRectangle.Y + this.ControlRectangle.Height - this.lineWidth / 2;
-                        e.DrawLine(backPen, new Point(x, start), new Point(x, end));
-                        e.DrawLine(surfacePen, new Point(x, start), new Point(x, start + (int)((end - start) * this.Value)));
+                        g.DrawLine(backPen, new Point(x, start), new Point(x, end));
+                        g.DrawLine(surfacePen, new Point(x, start), new Point(x, start + (int)((end - start) * this.Value)));
                     }
                 }
             }
@@ -259,22 +259,22 @@ namespace LayeredSkin.Controls
             if (PointImage != null)
             {
                 if(this.orientation==Orientations.Horizontal)
-                    rectangle = new Rectangle((int)((this.ControlRectangle.Width - this.lineWidth) * this.Value + this.lineWidth/2 -this.PointImage.Width/2), (int)(Height / 2  - PointImage.Height / 2), PointImage.Width, PointImage.Height);
+                    rectangle = new Rectangle((int)((this.ControlRectangle.Width - this.lineWidth) * this.Value + this.lineWidth/2 -this.PointImage.Width/2), Height / 2  - PointImage.Height / 2, PointImage.Width, PointImage.Height);
                 else
-                    rectangle = new Rectangle((int)(Width / 2 - PointImage.Width / 2), (int)(((this.ControlRectangle.Height) - this.lineWidth) * this.Value + this.lineWidth / 2 - this.PointImage.Height / 2), PointImage.Width, PointImage.Height);
+                    rectangle = new Rectangle(Width / 2 - PointImage.Width / 2, (int)(((this.ControlRectangle.Height) - this.lineWidth) * this.Value + this.lineWidth / 2 - this.PointImage.Height / 2), PointImage.Width, PointImage.Height);
                 
                 if (this.pointState==ControlStates.Normal)
-                    e.DrawImage(this.pointImage,rectangle);
+                    g.DrawImage(this.pointImage,rectangle);
                 else if (this.pointState == ControlStates.Hover)
                     if (this.pointImageHover != null)
-                        e.DrawImage(this.pointImageHover, rectangle);
+                        g.DrawImage(this.pointImageHover, rectangle);
                     else
-                        e.DrawImage(this.pointImage, rectangle);
+                        g.DrawImage(this.pointImage, rectangle);
                 else if(this.isDown)
                     if (this.pointImagePressed != null)
-                        e.DrawImage(this.pointImagePressed, rectangle);
+                        g.DrawImage(this.pointImagePressed, rectangle);
                     else
-                        e.DrawImage(this.pointImage, rectangle);
+                        g.DrawImage(this.pointImage, rectangle);
             }
 
         }
@@ -292,9 +292,9 @@ namespace LayeredSkin.Controls
             if (this.orientation == Orientations.Horizontal)
                 rectangle = new Rectangle(
                     (int)((this.ControlRectangle.Width - this.lineWidth) * this.Value + this.lineWidth / 2 -this.PointImage.Width / 2), 
-                    (int)(Height / 2 - PointImage.Height / 2), PointImage.Width, PointImage.Height);
+                    Height / 2 - PointImage.Height / 2, PointImage.Width, PointImage.Height);
             else
-                rectangle = new Rectangle((int)(Width / 2 - PointImage.Width / 2),
+                rectangle = new Rectangle(Width / 2 - PointImage.Width / 2,
                     (int)((this.ControlRectangle.Height - this.lineWidth) * this.Value + this.lineWidth / 2 - this.PointImage.Height / 2),
                     PointImage.Width, PointImage.Height);
 
