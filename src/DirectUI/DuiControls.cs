@@ -51,8 +51,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                DuiLayoutEngine result = null;
-                return result;
+                return null;
             }
         }
 
@@ -155,9 +154,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                System.Drawing.Text.TextRenderingHint result = default(System.Drawing.Text.TextRenderingHint);
-                result = _textRenderMode;
-                return result;
+                return _textRenderMode;
             }
             set
             {
@@ -173,9 +170,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                string result = null;
-                result = _text;
-                return result;
+                return _text;
             }
             set
             {
@@ -242,9 +237,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                Color result = default(Color);
-                result = _caretColor;
-                return result;
+                return _caretColor;
             }
             set
             {
@@ -260,9 +253,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                Color result = default(Color);
-                result = _selectionBackColor;
-                return result;
+                return _selectionBackColor;
             }
             set
             {
@@ -278,9 +269,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                Color result = default(Color);
-                result = _selectionColor;
-                return result;
+                return _selectionColor;
             }
             set
             {
@@ -332,9 +321,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                string result = null;
-                result = string.Concat(Array.ConvertAll(Chars(_selectionStart, _selectionLength), c => c.ToString()));
-                return result;
+                return string.Concat(Array.ConvertAll(Chars(_selectionStart, _selectionLength), c => c.ToString()));
             }
         }
 
@@ -376,9 +363,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                Color result = default(Color);
-                result = _scrollBar.NormalColor;
-                return result;
+                return _scrollBar.NormalColor;
             }
             set
             {
@@ -394,9 +379,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                Color result = default(Color);
-                result = _scrollBar.HoverColor;
-                return result;
+                return _scrollBar.HoverColor;
             }
             set
             {
@@ -412,9 +395,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                Color result = default(Color);
-                result = _scrollBar.PressColor;
-                return result;
+                return _scrollBar.PressColor;
             }
             set
             {
@@ -430,9 +411,7 @@ namespace LayeredSkin.DirectUI
         {
             get
             {
-                Color result = default(Color);
-                result = _scrollBar.BackColor;
-                return result;
+                return _scrollBar.BackColor;
             }
             set
             {
@@ -553,8 +532,7 @@ namespace LayeredSkin.DirectUI
 
         public DuiBaseControl[] StringToDuiControl(string text)
         {
-            DuiBaseControl[] result = null;
-            result = new DuiBaseControl[text.Length];
+            DuiBaseControl[] result = new DuiBaseControl[text.Length];
             for (int i = 0; i < text.Length; i++)
                 result[i] = new DuiBaseControl { Text = text[i].ToString(), Tag = text[i], Visible = false };
             return result;
@@ -581,9 +559,7 @@ namespace LayeredSkin.DirectUI
 
         private Rectangle GetDrawRect()
         {
-            Rectangle result = default(Rectangle);
-            result = new Rectangle(Padding.Left, Padding.Top, Math.Max(0, Width - Padding.Horizontal - (_multiline && _showScrollBar ? _barWidth : 0)), Math.Max(0, Height - Padding.Vertical));
-            return result;
+            return new Rectangle(Padding.Left, Padding.Top, Math.Max(0, Width - Padding.Horizontal - (_multiline && _showScrollBar ? _barWidth : 0)), Math.Max(0, Height - Padding.Vertical));
         }
 
         /// <summary>

@@ -70,8 +70,7 @@ namespace LayeredSkin.DirectUI
             if ((this.Width > 1) && (this.Height > 1))
             {
                 this.path.Reset();
-                int radius = this.radius;
-                this.AddRoundRect(0, 0, radius, base.Width, base.Height);
+                this.AddRoundRect(0, 0, this.radius, base.Width, base.Height);
             }
         }
 

@@ -98,7 +98,7 @@ namespace LayeredSkin.DirectUI
             this.innerLstBox.BorderDrawer.Color = Color.Black;
             this.innerLstBox.ChildRender.BaseColor = Color.White;
             this.innerLstBox.ColorRender.Mode = ColorRenderModes.Multiple;
-            this.innerLstBox.Size = new Size(0x9e, 0x84);
+            this.innerLstBox.Size = new Size(158, 132);
             this.dropDown = new LayeredToolStripDropDown();
             this.dropDown.Renderer = new LayeredToolStripRenderer();
             this.dropDown.ForeColor = Color.Black;
@@ -115,7 +115,7 @@ namespace LayeredSkin.DirectUI
             this.dropDown.Closed += new ToolStripDropDownClosedEventHandler(this.HandleDropDownClosed);
             this.innerLstBox.DoubleClick += new EventHandler(this.HandleListDoubleClick);
             this.innerLstBox.ItemClick += new ItemClickEventHandler(this.HandleItemClick);
-            this.innerLstBox.SizeChanged += delegate (object a, EventArgs b) {
+            this.innerLstBox.SizeChanged += delegate (object sender, EventArgs e) {
                 this.dropDown.Size = this.innerLstBox.Size;
             };
             return this.toolHost;
